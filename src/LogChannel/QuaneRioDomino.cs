@@ -1,0 +1,11 @@
+#if !RELEASE
+
+namespace LogChannel
+{
+	public class QuaneRioDomino : LogChannelBase
+	{
+
+	}
+}
+
+#endif
