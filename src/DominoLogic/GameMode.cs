@@ -156,16 +156,15 @@ namespace DominoLogic {
             } else if (CheckGameWinningConditionForTeam(1)) {
                 FinishGame(1, GameFinishedReason.EmptyHand);
             } else {
-                // FinishMatch receives the smaller of the two hand totals; on a tie, team 0's
-                // total is passed.
+                // FinishMatch receives the team with the lighter hands; on a tie, team 0.
                 int team0Score = GetTeamHandsValue(0);
                 int team1Score = GetTeamHandsValue(1);
                 if (team0Score > team1Score) {
-                    FinishMatch(team1Score);
+                    FinishMatch(1);
                 } else if (team1Score > team0Score) {
-                    FinishMatch(team0Score);
+                    FinishMatch(0);
                 } else {
-                    FinishMatch(team0Score);
+                    FinishMatch(0);
                 }
 
             }

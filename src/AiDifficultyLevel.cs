@@ -1,0 +1,6 @@
+public enum AiDifficultyLevel
+{
+    Easy,
+    Normal,
+    Hard
+}

@@ -1,0 +1,8 @@
+namespace DominoLogic {
+    public enum BranchType {
+        Left,
+        Right,
+        Top,
+        Bottom
+    }
+}

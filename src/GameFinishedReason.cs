@@ -1,0 +1,5 @@
+public enum GameFinishedReason
+{
+    EmptyHand,
+    ScoreGoalReached
+}

@@ -1,0 +1,6 @@
+public enum GameModeType
+{
+    Block,
+    Draw,
+    AllFives
+}

@@ -1,0 +1,7 @@
+public enum SceneType
+{
+    Loader,
+    GDPR,
+    Menu,
+    Game
+}

@@ -1,0 +1,177 @@
+// Stand-ins for Unity's assets and their loading: Resources.Load reads plain JSON from the
+// Resources folder beside the program (a string naming another asset's path stands for a
+// reference to it); JsonUtility hands on to Newtonsoft.Json with Unity's field rules.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Serialization;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+
+        /// <summary>Folder the assets are read from: Resources beside the program.</summary>
+        public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
+
+        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+
+        public static Object Load(string path, Type type)
+        {
+            Object asset;
+            if (loaded.TryGetValue(path, out asset)) return asset;
+            var file = Path.Combine(Root, path + ".json");
+            if (!File.Exists(file)) return null;
+            var json = JObject.Parse(File.ReadAllText(file));
+            var typeName = (string)json["$type"];
+            if (typeName != null)
+            {
+                type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).FirstOrDefault(t => t != null) ?? type;
+                json.Remove("$type");
+            }
+            asset = (Object)Activator.CreateInstance(type, true);
+            asset.name = Path.GetFileName(path);
+            loaded[path] = asset;
+            JsonConvert.PopulateObject(json.ToString(), asset, JsonUtility.Settings);
+            return asset;
+        }
+
+        public static void UnloadUnusedAssets() { }
+    }
+
+    public static class JsonUtility
+    {
+        internal static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
+        {
+            ContractResolver = new UnityFieldResolver(),
+            Converters = { new AssetReferenceConverter() },
+            ObjectCreationHandling = ObjectCreationHandling.Replace,
+        };
+
+        public static T FromJson<T>(string json) { return JsonConvert.DeserializeObject<T>(json, Settings); }
+        public static object FromJson(string json, Type type) { return JsonConvert.DeserializeObject(json, type, Settings); }
+        public static void FromJsonOverwrite(string json, object objectToOverwrite) { JsonConvert.PopulateObject(json, objectToOverwrite, Settings); }
+        public static string ToJson(object obj) { return JsonConvert.SerializeObject(obj, Settings); }
+        public static string ToJson(object obj, bool prettyPrint) { return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, Settings); }
+
+        /// <summary>Unity's rules: public fields and [SerializeField] private ones, no properties.</summary>
+        class UnityFieldResolver : DefaultContractResolver
+        {
+            protected override List<MemberInfo> GetSerializableMembers(Type objectType)
+            {
+                var members = new List<MemberInfo>();
+                for (var t = objectType; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+                {
+                    members.AddRange(t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                        .Where(f => !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField)))));
+                }
+                return members;
+            }
+
+            protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+            {
+                var property = base.CreateProperty(member, memberSerialization);
+                property.Readable = true;
+                property.Writable = true;
+                return property;
+            }
+        }
+
+        /// <summary>An engine object in an asset is written as the Resources path of another asset.</summary>
+        class AssetReferenceConverter : JsonConverter
+        {
+            public override bool CanConvert(Type objectType) { return typeof(Object).IsAssignableFrom(objectType); }
+
+            public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+            {
+                return reader.TokenType == JsonToken.String ? Resources.Load((string)reader.Value, objectType) : null;
+            }
+
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+            {
+                var obj = value as Object;
+                if (obj) writer.WriteValue(obj.name); else writer.WriteNull();
+            }
+        }
+    }
+
+    public class Material : Object
+    {
+        public Color color { get; set; } = Color.white;
+        public Vector2 mainTextureOffset { get; set; }
+        public Vector2 mainTextureScale { get; set; } = Vector2.one;
+        public Material() { }
+        public Material(Material source) { color = source.color; mainTextureOffset = source.mainTextureOffset; }
+    }
+
+    /// <summary>Placeholder art: a sprite is a blank rectangle of the given size.</summary>
+    public class Sprite : Object
+    {
+        public Rect rect { get; set; } = new Rect(0, 0, 100, 100);
+        public Vector2 pivot { get; set; } = new Vector2(50, 50);
+        public float pixelsPerUnit { get; set; } = 100f;
+        public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0)); } }
+    }
+
+    public struct Bounds
+    {
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; }
+        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+        public Vector3 extents { get { return size * 0.5f; } }
+        public Vector3 min { get { return center - extents; } }
+        public Vector3 max { get { return center + extents; } }
+    }
+
+    public class AudioClip : Object { }
+
+    /// <summary>Plays nothing: PlayOneShot logs the clip's name.</summary>
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip { get; set; }
+        public float volume { get; set; } = 1f;
+        public bool mute { get; set; }
+        public void PlayOneShot(AudioClip clip) { Debug.Log("[audio] " + (clip ? clip.name : "none")); }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { PlayOneShot(clip); }
+        public void Play() { PlayOneShot(clip); }
+        public void Stop() { }
+    }
+
+    /// <summary>An orthographic camera; Camera.main is the first active one tagged MainCamera.</summary>
+    public class Camera : Behaviour
+    {
+        public bool orthographic { get; set; } = true;
+        public float orthographicSize { get; set; } = 5f;
+        public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
+        public float aspect { get { return (float)Screen.width / Screen.height; } }
+        public int pixelWidth { get { return Screen.width; } }
+        public int pixelHeight { get { return Screen.height; } }
+
+        public static Camera main
+        {
+            get { return Engine.AllComponents().OfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera") && c.isActiveAndEnabled); }
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 p)
+        {
+            float h = orthographicSize * 2f, w = h * aspect;
+            var local = new Vector3((p.x / Screen.width - 0.5f) * w, (p.y / Screen.height - 0.5f) * h, p.z);
+            return transform.position + transform.rotation * local;
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 p)
+        {
+            float h = orthographicSize * 2f, w = h * aspect;
+            var local = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+            return new Vector3((local.x / w + 0.5f) * Screen.width, (local.y / h + 0.5f) * Screen.height, local.z);
+        }
+
+        public Vector3 ViewportToWorldPoint(Vector3 p) { return ScreenToWorldPoint(new Vector3(p.x * Screen.width, p.y * Screen.height, p.z)); }
+        public Vector3 WorldToViewportPoint(Vector3 p) { var s = WorldToScreenPoint(p); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
+    }
+}
