@@ -16,6 +16,20 @@ namespace FullSerializer
             Token = token ?? JValue.CreateNull();
         }
 
+        public bool IsString { get { return Token.Type == JTokenType.String; } }
+
+        public string AsString { get { return (string)Token; } }
+
+        public System.Collections.Generic.Dictionary<string, fsData> AsDictionary
+        {
+            get
+            {
+                var result = new System.Collections.Generic.Dictionary<string, fsData>();
+                foreach (var property in ((JObject)Token).Properties()) result[property.Name] = new fsData(property.Value);
+                return result;
+            }
+        }
+
         public override string ToString()
         {
             return fsJsonPrinter.CompressedJson(this);

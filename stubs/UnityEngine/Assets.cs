@@ -27,6 +27,12 @@ namespace UnityEngine
             if (loaded.TryGetValue(path, out asset)) return asset;
             var file = Path.Combine(Root, path + ".json");
             if (!File.Exists(file)) return null;
+            if (type == typeof(TextAsset))
+            {
+                asset = new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
+                loaded[path] = asset;
+                return asset;
+            }
             var json = JObject.Parse(File.ReadAllText(file));
             var typeName = (string)json["$type"];
             if (typeName != null)
@@ -129,6 +135,12 @@ namespace UnityEngine
     }
 
     public class AudioClip : Object { }
+
+    /// <summary>A JSON file under Resources, as text.</summary>
+    public class TextAsset : Object
+    {
+        public string text { get; set; }
+    }
 
     /// <summary>Plays nothing: PlayOneShot logs the clip's name.</summary>
     public class AudioSource : Behaviour

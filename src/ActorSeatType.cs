@@ -1,0 +1,7 @@
+public enum ActorSeatType
+{
+    Bottom,
+    Left,
+    Top,
+    Right
+}

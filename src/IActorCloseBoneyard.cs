@@ -1,0 +1,5 @@
+[GameEvent]
+public interface IActorCloseBoneyard
+{
+    void OnActorCloseBoneyard(ActorController actor);
+}

@@ -1,0 +1,7 @@
+using DominoLogic;
+
+[GameEvent]
+public interface IActorDoesTurn
+{
+    void OnActorDoesTurn(ActorController actor, Tile tile);
+}

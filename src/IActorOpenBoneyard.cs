@@ -1,0 +1,5 @@
+[GameEvent]
+public interface IActorOpenBoneyard
+{
+    void OnActorOpenBoneyard(ActorController actor);
+}

@@ -1,0 +1,5 @@
+[GameEvent]
+public interface IActorPassTurn
+{
+    void OnActorPassTurn(ActorController actor);
+}

@@ -1,0 +1,5 @@
+[GameEvent]
+public interface IActorStartTurn
+{
+    void OnActorStartTurn(ActorController actor);
+}

@@ -1,0 +1,7 @@
+using DominoLogic;
+
+[GameEvent]
+public interface IActorTakeTileFromBoneyard
+{
+    void OnActorTakeTileFromBoneyard(ActorController actor, Tile tile);
+}

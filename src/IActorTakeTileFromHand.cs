@@ -1,0 +1,7 @@
+using DominoLogic;
+
+[GameEvent]
+public interface IActorTakeTileFromHand
+{
+    void OnActorTakeTileFromHand(ActorController actor, Tile tile);
+}

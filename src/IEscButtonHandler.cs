@@ -1,0 +1,4 @@
+public interface IEscButtonHandler
+{
+    void OnEscButtonPressed();
+}

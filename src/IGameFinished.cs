@@ -1,0 +1,5 @@
+[GameEvent]
+public interface IGameFinished
+{
+    void OnGameFinished(int winningTeam, GameFinishedReason reason);
+}

@@ -1,0 +1,5 @@
+[GameEvent]
+public interface IMatchFinished
+{
+    void OnMatchFinished(int betterTeam);
+}

@@ -1,0 +1,5 @@
+[GameEvent]
+public interface INextTurn
+{
+    void OnNextTurn(ActorController prevActor, ActorController nextActor);
+}

@@ -1,0 +1,7 @@
+using DominoLogic;
+
+[GameEvent]
+public interface IPlayerSelectTile
+{
+    void OnPlayerSelectTile(Tile tile);
+}

@@ -1,0 +1,7 @@
+using DominoLogic;
+
+[GameEvent]
+public interface IPutTileOnBoard
+{
+    void OnPutTileOnBoard(Tile tile);
+}

@@ -1,0 +1,10 @@
+using System;
+
+public interface IRemoteConfigSystem
+{
+    event Action ConfigUpdated;
+
+    T GetValue<T>(string key);
+
+    string GetValueString(string key);
+}

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+using DominoLogic;
+
+[GameEvent]
+public interface ITurnScore
+{
+    void OnTurnScore(int team, IEnumerable<Tile> contributedTiles, int score);
+}

@@ -1,0 +1,7 @@
+namespace RewardedVideo
+{
+    public enum RewardType
+    {
+        BoneyardTile
+    }
+}
