@@ -270,6 +270,7 @@ namespace UnityEngine
             }
             FrameUpdate?.Invoke();
             foreach (var mb in behaviours.ToList()) if (Live(mb) && started.Contains(mb)) Call(mb, "LateUpdate");
+            Input.EndFrame();
             EndOfFrame();
         }
 
@@ -327,6 +328,21 @@ namespace UnityEngine
             quitRequested = false;
             Time.Reset();
             SceneManagement.SceneManager.Reset();
+        }
+
+        /// <summary>
+        /// Makes an object built while inactive a prefab asset: out of the scene, with no messages,
+        /// active itself so that Instantiate gives active clones.
+        /// </summary>
+        public static GameObject AsPrefab(GameObject root)
+        {
+            foreach (var go in root.AllInHierarchy().ToList())
+            {
+                gameObjects.Remove(go);
+                foreach (var mb in go.components.OfType<MonoBehaviour>()) behaviours.Remove(mb);
+            }
+            root.SetActiveSilently(true);
+            return root;
         }
 
         internal static void DestroyForSceneLoad()

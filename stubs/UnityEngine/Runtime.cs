@@ -170,12 +170,20 @@ namespace UnityEngine
 
     public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13 }
 
+    /// <summary>No key is pressed unless the host or a test presses one with PressKey.</summary>
     public static class Input
     {
+        static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
+
+        /// <summary>Stand-in call: the key counts as pressed down during the next frame.</summary>
+        public static void PressKey(KeyCode key) { pressed.Add(key); }
+
+        internal static void EndFrame() { pressed.Clear(); }
+
         public static bool multiTouchEnabled { get; set; } = true;
         public static int touchCount { get { return 0; } }
         public static Vector3 mousePosition { get { return Vector3.zero; } }
-        public static bool GetKeyDown(KeyCode key) { return false; }
+        public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key); }
         public static bool GetKey(KeyCode key) { return false; }
         public static bool GetMouseButtonDown(int button) { return false; }
         public static bool GetMouseButton(int button) { return false; }

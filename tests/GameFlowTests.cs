@@ -1,0 +1,61 @@
+using System.Linq;
+using DominoLogic;
+using UnityEngine;
+using Xunit;
+
+public class GameFlowTests
+{
+    [Theory]
+    [InlineData(GameModeType.Block)]
+    [InlineData(GameModeType.Draw)]
+    [InlineData(GameModeType.AllFives)]
+    public void WholeGameAgainstTheAiUpdatesStatisticsDifficultyAndClearsTheSave(GameModeType modeType)
+    {
+        GameWorld.Start(seed: 7);
+        var difficulty = GameData.Instance.State.Ai.DifficultyLevel;
+        var world = GameWorld.StartGame(modeType);
+        var mode = GameController.Instance.Mode;
+        Assert.True(GameData.Instance.GetCurrentModeState().IsSavedGame());
+
+        world.PlayToEnd();
+
+        var state = GameData.Instance.GetCurrentModeState();
+        var myTeam = ActorControllerRegistry.Instance.MyPlayer.PlayerReference.Team;
+        bool won = world.GameWinner == myTeam;
+        Assert.False(state.IsSavedGame());
+        Assert.Equal(1, state.Statistics.Played);
+        Assert.Equal(won ? 1 : 0, state.Statistics.Won);
+        Assert.Equal(won ? 0 : 1, state.Statistics.Lost);
+        Assert.Equal(mode.GetTeamScore(myTeam), state.Statistics.HighestScore);
+        Assert.True(mode.GetTeamScore(world.GameWinner.Value) >= state.GoalScore);
+        Assert.Equal(difficulty, GameData.Instance.State.Ai.DifficultyLevel);
+        Assert.Equal(won ? 1 : -1, GameData.Instance.State.Ai.WinLoseTracker);
+        Assert.Equal(modeType == GameModeType.Draw, world.BoneyardDraws > 0);
+    }
+
+    [Fact]
+    public void SavedGameResumesWithTheSameHandsBoardScoresAndTurn()
+    {
+        var folder = GameWorld.Start(seed: 3);
+        var world = GameWorld.StartGame(GameModeType.AllFives);
+        world.RunUntil(() => GameController.Instance.Mode.Board.TilesOnBoard >= 5);
+        var before = GameController.Instance.Mode;
+        var hands = before.Players.Select(p => string.Join(",", p.Hand)).ToList();
+        var board = before.Set.Where(t => t.IsOnTable).Select(t => t.ToString()).ToList();
+        var scores = new[] { before.GetTeamScore(0), before.GetTeamScore(1) };
+        var turn = before.CurrenPlayerIndex;
+        Engine.Close();
+
+        GameWorld.Start(seed: 4, dataFolder: folder);
+        world = GameWorld.StartGame(GameModeType.AllFives);
+        var after = GameController.Instance.Mode;
+        Assert.NotSame(before, after);
+        Assert.Equal(hands, after.Players.Select(p => string.Join(",", p.Hand)).ToList());
+        Assert.Equal(board, after.Set.Where(t => t.IsOnTable).Select(t => t.ToString()).ToList());
+        Assert.Equal(scores, new[] { after.GetTeamScore(0), after.GetTeamScore(1) });
+        Assert.Equal(turn, after.CurrenPlayerIndex);
+
+        world.PlayToEnd();
+        Assert.Equal(1, GameData.Instance.GetCurrentModeState().Statistics.Played);
+    }
+}
