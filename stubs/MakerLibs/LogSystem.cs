@@ -1,0 +1,18 @@
+// Stand-in for the maker's logging library (LogSystem, LogChannelBase): Initialize records its setting; channels are plain marker classes.
+using UnityEngine;
+
+public class LogSystem
+{
+    public string Settings { get; private set; }
+
+    public void Initialize(string settings)
+    {
+        Settings = settings;
+        Debug.Log("[log] LogSystem initialized");
+    }
+}
+
+/// <summary>Base of the game's log channel types (LogChannel.*); it has no members of its own.</summary>
+public class LogChannelBase
+{
+}
