@@ -1,20 +1,30 @@
-// Stand-in for Firebase.InstanceId: the token is a random id kept in PlayerPrefs.
+// Stand-in for Firebase.InstanceId of the Firebase Unity SDK: the token is a random id made once and kept in PlayerPrefs.
 using System;
 using System.Threading.Tasks;
 using UnityEngine;
 
 namespace Firebase.InstanceId
 {
-    public class FirebaseInstanceId
+    public sealed class FirebaseInstanceId
     {
-        const string TokenKey = "firebase_instance_id_token";
+        const string TokenKey = "stand_in_firebase_instance_id_token";
+
+        FirebaseInstanceId()
+        {
+        }
 
         public static FirebaseInstanceId DefaultInstance { get; } = new FirebaseInstanceId();
 
+        /// <summary>A completed task with this install's token.</summary>
         public Task<string> GetTokenAsync()
         {
-            if (!PlayerPrefs.HasKey(TokenKey)) PlayerPrefs.SetString(TokenKey, Guid.NewGuid().ToString("N"));
-            return Task.FromResult(PlayerPrefs.GetString(TokenKey));
+            string token = PlayerPrefs.GetString(TokenKey, "");
+            if (string.IsNullOrEmpty(token))
+            {
+                token = Guid.NewGuid().ToString("N");
+                PlayerPrefs.SetString(TokenKey, token);
+            }
+            return Task.FromResult(token);
         }
     }
 }
