@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.UI's Graphic and the graphics built on it (Text...): nothing is drawn,
-// each holds its values.
+// Stand-in for UnityEngine.UI's graphics (Graphic, Text, Image): nothing is drawn, each holds its values.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -7,10 +6,8 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         [SerializeField] protected Color m_Color = Color.white;
-        [SerializeField] bool m_RaycastTarget = true;
 
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
-        public virtual bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
     }
 
@@ -21,5 +18,12 @@ namespace UnityEngine.UI
         [SerializeField] protected string m_Text = "";
 
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
+    }
+
+    public class Image : MaskableGraphic
+    {
+        [SerializeField] Sprite m_Sprite;
+
+        public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
     }
 }
