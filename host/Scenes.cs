@@ -30,7 +30,7 @@ namespace Host
 
         static void BuildLoader()
         {
-            Objects.Create<Loader>("Loader");
+            // Loader joins the build with the SDK side.
         }
 
         static void BuildMenu()

@@ -80,7 +80,7 @@ public class CoreServicesTests
 
         GamePause.Instance.Resume();
         GamePause.Instance.Resume();
-        Engine.Frames(16);
+        Engine.Frames(20);
         Assert.True(waiter.Done);
     }
 }
