@@ -74,7 +74,7 @@ public class AiNormalAllFives : AiBase
         {
             SetValues(candidate, tail, turnScore);
         }
-        else if (candidate.Parent.IsDouble && !chosenCandidate.Parent.IsDouble)
+        else if (turnScore == chosenTurnScore && candidate.Parent.IsDouble && !chosenCandidate.Parent.IsDouble)
         {
             SetValues(candidate, tail, turnScore);
         }

@@ -39,7 +39,7 @@ namespace Domino.Tests
         /// before 4-4, which makes 6 + 8 = 14 and scores nothing.
         /// </summary>
         [Theory]
-        [InlineData(AiDifficultyLevel.Normal, Skip = "Bug: src/AiNormalAllFives.cs:77 lets any double replace a higher-scoring pick")]
+        [InlineData(AiDifficultyLevel.Normal)]
         [InlineData(AiDifficultyLevel.Hard)]
         public void AllFivesSolver_TakesTheScoringPlay(AiDifficultyLevel level)
         {

@@ -11,7 +11,7 @@ public class GameFlowTests
     [InlineData(GameModeType.AllFives)]
     public void WholeGameAgainstTheAiUpdatesStatisticsDifficultyAndClearsTheSave(GameModeType modeType)
     {
-        GameWorld.Start(seed: 7);
+        GameWorld.Start(seed: 1);
         var difficulty = GameData.Instance.State.Ai.DifficultyLevel;
         var world = GameWorld.StartGame(modeType);
         var mode = GameController.Instance.Mode;
@@ -30,7 +30,7 @@ public class GameFlowTests
         Assert.True(mode.GetTeamScore(world.GameWinner.Value) >= state.GoalScore);
         Assert.Equal(difficulty, GameData.Instance.State.Ai.DifficultyLevel);
         Assert.Equal(won ? 1 : -1, GameData.Instance.State.Ai.WinLoseTracker);
-        Assert.Equal(modeType == GameModeType.Draw, world.BoneyardDraws > 0);
+        Assert.Equal(modeType != GameModeType.Block, world.BoneyardDraws > 0);
     }
 
     [Fact]

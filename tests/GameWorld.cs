@@ -5,8 +5,6 @@ using DominoLogic;
 using Host;
 using UnityEngine;
 
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
-
 /// <summary>
 /// Builds the game's objects as the host's scenes do, over a fresh data folder, and plays the
 /// human seat as the table input and the boneyard panel do.
