@@ -74,7 +74,7 @@ public class UiBoneyardTileDrag : MonoBehaviour,
         if (!isDragging)
         {
             // Reset
-            if (transform.localPosition.magnitude > 0.001f)
+            if (Content.localPosition.magnitude > 0.001f)
             {
                 Content.localPosition =
                     Vector3.Lerp(Content.localPosition, Vector3.zero, ResetMoveDamp * Time.deltaTime);
