@@ -120,7 +120,7 @@ public class UiGameModeSetup : MonoBehaviour, IEscButtonHandler
     {
         if (CloseButton.gameObject.activeSelf)
         {
-            Hide();
+            OnClose();
         }
     }
 

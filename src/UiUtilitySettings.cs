@@ -85,7 +85,7 @@ public class UiUtilitySettings : UiUtilityPanel
         ShowScoringHintsToggle.isOn = Settings.Instance.ShowScoringHints;
         var platformConfig = GameData.Instance.Config.GetPlatformConfig();
         RemoveAdsButtonParent.SetActive(platformConfig.IsRemoveAdsAvailable);
-        RestoreProductsButtonParent.SetActive(platformConfig.IsRemoveAdsAvailable);
+        RestoreProductsButtonParent.SetActive(platformConfig.IsRestorePurchasesAvailable);
         // Both hint options show only when the platform uses the new hint system and Settings
         // allows them.
         var showHints = platformConfig.IsNewHintSystem && Settings.Instance.ShowHintSystemOptionsInSettings;
