@@ -73,7 +73,7 @@ public class FMTAppodealBanner : IBannerAdListener
     {
         FMThreadManager.RunOnMainThread(() =>
         {
-            QuaneRioEventManager.GetInstance().onInterstitialBannerShow();
+            QuaneRioEventManager.GetInstance().oIB();
         });
     }
 
@@ -81,7 +81,7 @@ public class FMTAppodealBanner : IBannerAdListener
     {
         FMThreadManager.RunOnMainThread(() =>
         {
-            QuaneRioEventManager.GetInstance().onInterstitialBannerClicked();
+            QuaneRioEventManager.GetInstance().oCB();
         });
     }
 

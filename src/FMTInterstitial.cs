@@ -29,7 +29,7 @@ public class FMTInterstitial
     public bool ShowInterstitial()
     {
         bool presentedAd = false;
-        QuaneRioEventManager.GetInstance().onDisplayInterstitialIntent();
+        QuaneRioEventManager.GetInstance().oDII();
 
         // Appodeal is forced after 2 AdMob impressions in a row, but only if it is loaded.
         // Otherwise the higher eCPM wins.
@@ -109,7 +109,7 @@ public class FMTInterstitial
 
     private void OnAdPresented()
     {
-        QuaneRioEventManager.GetInstance().onInterstitialAdShow();
+        QuaneRioEventManager.GetInstance().oII();
         if(onFullScreenAdShow != null)
         {
             onFullScreenAdShow();
@@ -118,7 +118,7 @@ public class FMTInterstitial
 
     private void OnAdDismissed()
     {
-        QuaneRioEventManager.GetInstance().onCloseFullScreenAdBanner();
+        QuaneRioEventManager.GetInstance().oCFSB();
         // A new AdMob ad is requested only while Appodeal has one ready to set the target and no
         // AdMob ad is held.
         if (appodealInterstitial.Loaded && availableAdMobAd == null)
@@ -129,6 +129,6 @@ public class FMTInterstitial
 
     private void OnAdClicked()
     {
-        QuaneRioEventManager.GetInstance().onInterstitialClicked();
+        QuaneRioEventManager.GetInstance().oCI();
     }
 }

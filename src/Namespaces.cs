@@ -2,3 +2,4 @@
 namespace S3 { }
 namespace UserInfo { }
 namespace CommonSolution { }
+namespace UnityEngine.Networking { }

@@ -71,7 +71,7 @@ public class QuaneRioDominoInitializer : SingletonMonoBehaviour<QuaneRioDominoIn
 			UseGoogleAnalyticsProvider = false
 		};
 		// Google Analytics is configured above but disabled as a provider here.
-		TalriLia.Analytics.Analytics.Initialize(RemoteConfigSystem.Instance, config);
+		global::Analytics.Initialize(RemoteConfigSystem.Instance, config);
 		Crashlytics.Log("Anltcs init");
 	}
 

@@ -1,0 +1,7 @@
+public enum FMAdType
+{
+    BANNER,
+    INTERSTITIAL,
+    MEDIUM_RECT,
+    REWARDED_VIDEO
+}

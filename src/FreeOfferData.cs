@@ -1,0 +1,6 @@
+/// <summary>
+/// A free offer as the native store gives it; FMStoreManager has none to give.
+/// </summary>
+public class FreeOfferData
+{
+}

@@ -1,0 +1,5 @@
+[GameEvent]
+public interface IAdsFullsceenBannerShown
+{
+    void OnAdsFullscreenBannerShown();
+}

@@ -1,0 +1,5 @@
+[GameEvent]
+public interface IMatchResultScreenShown
+{
+    void OnMatchResultScreenShown();
+}

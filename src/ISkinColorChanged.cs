@@ -1,0 +1,5 @@
+[GameEvent]
+public interface ISkinColorChanged
+{
+    void OnSkinColorChanged(int colorIndex);
+}

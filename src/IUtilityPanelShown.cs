@@ -1,0 +1,5 @@
+[GameEvent]
+public interface IUtilityPanelShown
+{
+    void OnUtilitySettingsShown(UtilityPanelType panelType);
+}

@@ -1,0 +1,9 @@
+namespace TalriLia.Analytics
+{
+    public enum Status
+    {
+        Initializing,
+        Ready,
+        Error
+    }
+}

@@ -1,0 +1,7 @@
+public enum UtilityPanelType
+{
+    Scores,
+    Settings,
+    Policy,
+    Tutorial
+}
