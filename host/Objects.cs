@@ -1,6 +1,7 @@
 // Does the part of Unity's scene files: creates objects with their components and sets the
 // fields the code reads before Awake runs, as a loaded scene does.
 using System;
+using System.Reflection;
 using UnityEngine;
 
 namespace Host
@@ -25,6 +26,20 @@ namespace Host
             var component = Create(name, setup);
             UnityEngine.Object.DontDestroyOnLoad(component.gameObject);
             return component;
+        }
+
+        /// <summary>Sets a serialized field, private ones too, as a scene file does.</summary>
+        public static void SetField(object target, string name, object value)
+        {
+            target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+        }
+
+        /// <summary>A localized text with the English one only.</summary>
+        public static LocalizationString Text(string english)
+        {
+            var text = new LocalizationString();
+            text.Texts.Add(new LocalizationString.LocalizedText { Language = SystemLanguage.English, Text = english });
+            return text;
         }
 
         /// <summary>A child object under parent, added before any component so none wakes early.</summary>

@@ -23,9 +23,12 @@ namespace Host
             SceneManager.RegisterScene(Names[SceneType.Game], BuildGame);
         }
 
+        /// <summary>The first scene; when consent is withdrawn it loads again and finds its objects there.</summary>
         static void BuildGdpr()
         {
+            if (GameData.Instance != null) return;
             CreatePersistentObjects();
+            Objects.CreatePersistent<GDPRProvider>("GDPRProvider");
         }
 
         static void BuildLoader()
@@ -56,6 +59,42 @@ namespace Host
                 foreach (AudioManager.SoundType type in Enum.GetValues(typeof(AudioManager.SoundType)))
                     i.Sounds.Add(new AudioManager.SoundRef { Type = type, Clip = new AudioClip { name = type.ToString() } });
             });
+            CreateSdkObjects();
+        }
+
+        /// <summary>The maker's SDK layer and the analytics, with the popups their code shows.</summary>
+        static void CreateSdkObjects()
+        {
+            Objects.CreatePersistent<AppDeclinationManager>("AppDeclinationManager", i =>
+            {
+                i.Android = JsonUtility.FromJson<AppDeclinationAndroid>(Resources.Load<TextAsset>("AppDeclination/Android").text);
+                i.IOS = JsonUtility.FromJson<AppDeclinationIOS>(Resources.Load<TextAsset>("AppDeclination/IOS").text);
+            });
+            Objects.CreatePersistent<QuaneRioDominoInitializer>("QuaneRioDominoInitializer");
+            Objects.CreatePersistent<RewardedVideo.QuaneRioDominoRewardedVideo>("QuaneRioDominoRewardedVideo", i =>
+                Objects.SetField(i, "PopupAlert", Popup(i.transform, "Video", "No video could be shown. Please try again later.")));
+            Objects.CreatePersistent<QuaneRioDominoBanners>("QuaneRioDominoBanners");
+            Objects.CreatePersistent<QuaneRioDominoUtils>("QuaneRioDominoUtils", i =>
+            {
+                i.PopupContactUsFail = Popup(i.transform, "Contact us", "No e-mail app could be opened.");
+                i.PopupRemoveAdsSuccess = Popup(i.transform, "Remove ads", "Ads are removed. Thank you!");
+                i.PopupRemoveAdsFail = Popup(i.transform, "Remove ads", "The purchase could not be made.");
+                i.PopupRestorePurchaseSuccess = Popup(i.transform, "Restore", "Your purchases are restored.");
+                i.PopupRestorePurchaseFail = Popup(i.transform, "Restore", "Your purchases could not be restored.");
+            });
+            Objects.CreatePersistent<QuaneRioDominoAnalytics>("QuaneRioDominoAnalytics");
+            Objects.CreatePersistent<QuaneRioDominoAnalyticsHandler>("QuaneRioDominoAnalyticsHandler");
+        }
+
+        static QuaneRioDominoPopup Popup(Transform parent, string title, string text)
+        {
+            return Objects.Create<QuaneRioDominoPopup>("Popup " + title, i =>
+            {
+                i.Title = Objects.Text(title);
+                i.Text = Objects.Text(text);
+                i.ButtonTextOk = Objects.Text("OK");
+                i.OnOk = new UnityEngine.Events.UnityEvent();
+            }, parent);
         }
 
         public static void BuildGame()
@@ -70,6 +109,9 @@ namespace Host
             Objects.Create<ActorControllerRegistry>("ActorControllerRegistry");
             Objects.Create<GameSoundHandler>("GameSoundHandler");
             Objects.Create<GameController>("GameController");
+            Objects.Create<QuaneRioDominoRateAppHandler>("QuaneRioDominoRateAppHandler", i => i.DelayShowRateUs = 3f);
+            Objects.Create<QuaneRioDominoChallenges>("QuaneRioDominoChallenges");
+            Objects.Create<QuaneRioDominoCustomEventsHandler>("QuaneRioDominoCustomEventsHandler");
         }
     }
 }
