@@ -33,7 +33,7 @@ namespace Host
 
         static void BuildLoader()
         {
-            // Loader joins the build with the SDK side.
+            Objects.Create<Loader>("Loader");
         }
 
         static void BuildMenu()
