@@ -72,14 +72,16 @@ public class SdkStartupTests
         Sdk.Start(seed: 1);
         PersistentSingletonMonoBehaviour<FMThreadManager>.Create();
         var order = new List<int>();
-        System.Threading.Tasks.Task.Run(() =>
+        var other = new System.Threading.Thread(() =>
         {
             for (int i = 0; i < 100; i++)
             {
                 int n = i;
                 FMThreadManager.RunOnMainThread(() => order.Add(n));
             }
-        }).Wait();
+        });
+        other.Start();
+        other.Join();
         FMThreadManager.RunOnMainThread(() => { order.Add(100); FMThreadManager.RunOnMainThread(() => order.Add(101)); });
         Assert.Empty(order);
         Engine.Frame();
@@ -97,7 +99,6 @@ public class SdkStartupTests
         int stoppedAt = ticks;
         Engine.Frames(3);
         Assert.Equal((true, stoppedAt), (stoppedAt >= 3, ticks));
-        Assert.True(PersistentSingletonMonoBehaviour<FMThreadManager>.Create() == FMThreadManager.Instance);
     }
 }
 

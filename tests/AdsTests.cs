@@ -1,0 +1,93 @@
+using System.Linq;
+using DominoLogic;
+using Firebase.Analytics;
+using RewardedVideo;
+using UnityEngine;
+using Xunit;
+
+public class AdsTests
+{
+    [Fact]
+    public void StartOfGameInterstitialFollowsTheProbabilityAndItsCallbackRunsEitherWay()
+    {
+        Sdk.Start(seed: 2);
+        Sdk.Initialize();
+        var watcher = SdkWatcher.Create();
+        var banners = QuaneRioDominoBanners.Instance;
+        int callbacks = 0, closed = 0;
+        QuaneRioEventManager.onCloseFullScreenBanner += () => closed++;
+        int from = FirebaseAnalytics.Calls.Count;
+
+        FMAdsManager.InterstitialProbability = 0f;
+        Assert.False(banners.ShowFullscreenStartGameBanner(() => callbacks++));
+        Assert.Equal((1, 0), (callbacks, watcher.FullscreenShown));
+
+        FMAdsManager.InterstitialProbability = 1f;
+        Assert.True(banners.ShowFullscreenStartGameBanner(() => callbacks++));
+        Assert.Equal((2, 1), (callbacks, watcher.FullscreenShown));
+        Assert.True(Engine.RunUntil(() => closed == 1, 10));
+        Assert.Equal(2, callbacks);
+
+        var provider = (ICustomEventLibDataProvider)new QuaneRioDominoCustomEventsDataProvider();
+        Assert.Equal((1f, 1f), (provider.IntertistialRatio(), provider.AllAdsRatio()));
+        Assert.Contains(FirebaseAnalytics.Calls.Skip(from), c => c.StartsWith("fm_ads {type: interstitial, event: show, screen: menu"));
+    }
+
+    [Fact]
+    public void AdMobAllowsThreeRequestsPerAdTypeUntilAnImpression()
+    {
+        Sdk.Start(seed: 1);
+        var requests = FMTAdmobRequestController.GetInstance();
+
+        Assert.Equal(new[] { true, true, true, false }, Enumerable.Range(0, 4).Select(_ => requests.CanRequestNewAd(FMAdType.BANNER)));
+        Assert.Equal(0, requests.GetNumConsecutiveRequests(FMAdType.BANNER));
+        Assert.True(requests.CanRequestNewAd(FMAdType.INTERSTITIAL));
+        Assert.Equal(2, requests.GetNumConsecutiveRequests(FMAdType.INTERSTITIAL));
+
+        requests.RegisterImpression(FMAdType.BANNER);
+        Assert.Equal(3, requests.GetNumConsecutiveRequests(FMAdType.BANNER));
+        Assert.True(requests.CanRequestNewAd(FMAdType.BANNER));
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void RewardedVideoInADrawGameGivesTheHumanAFittingTileFromTheBoneyardOrElseFromAnOpponent(bool boneyardHasNone)
+    {
+        Sdk.Start(seed: 4);
+        Sdk.Initialize();
+        var world = GameWorld.StartGame(GameModeType.Draw);
+        var watcher = SdkWatcher.Create();
+        var video = QuaneRioDominoRewardedVideo.Instance;
+        world.RunUntil(() => world.BoneyardOpen && video.RewardedVideoLogic.CanReward());
+
+        var mode = GameController.Instance.Mode;
+        var me = ActorControllerRegistry.Instance.MyPlayer.PlayerReference;
+        var opponent = mode.Players.First(p => p != me);
+        var tails = mode.Board.GetTailConnectorValues();
+        bool Fits(Tile tile) => tile.Connectors.Any(c => tails.Contains(c.Value));
+        if (boneyardHasNone)
+        {
+            foreach (var tile in mode.Boneyard.Where(Fits).ToList())
+            {
+                mode.Boneyard.Remove(tile);
+                opponent.Hand.Add(tile);
+            }
+        }
+        var opponentHand = opponent.Hand.ToList();
+        int boneyard = mode.Boneyard.Count, hand = me.Hand.Count;
+        Assert.True(video.RewardedVideoLogic.CanReward());
+
+        bool cancelled = false;
+        video.TryToShowRewardedVideo(video.RewardPlayer, () => cancelled = true);
+        Assert.True(Engine.RunUntil(() => me.Hand.Count == hand + 1, 60));
+
+        var reward = me.Hand.Last();
+        Assert.True(Fits(reward));
+        Assert.False(cancelled);
+        Assert.Equal(boneyard - 1, mode.Boneyard.Count);
+        Assert.Equal(opponentHand.Count, opponent.Hand.Count);
+        Assert.Equal(boneyardHasNone, opponentHand.Contains(reward));
+        Assert.Equal(boneyardHasNone ? new[] { reward } : new Tile[0], watcher.SwappedOut);
+    }
+}
