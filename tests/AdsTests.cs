@@ -16,6 +16,7 @@ public class AdsTests
         var banners = QuaneRioDominoBanners.Instance;
         int callbacks = 0, closed = 0;
         QuaneRioEventManager.onCloseFullScreenBanner += () => closed++;
+        QuaneRioEventManager.onImpressionInterstitial += () => Engine.Broadcast("OnApplicationPause", true);
         int from = FirebaseAnalytics.Calls.Count;
 
         FMAdsManager.InterstitialProbability = 0f;
@@ -30,7 +31,35 @@ public class AdsTests
 
         var provider = (ICustomEventLibDataProvider)new QuaneRioDominoCustomEventsDataProvider();
         Assert.Equal((1f, 1f), (provider.IntertistialRatio(), provider.AllAdsRatio()));
+        Engine.Broadcast("OnApplicationPause", true);
+        Assert.Equal(new[] { "start_game_interstitial}", "menu}" },
+            FirebaseAnalytics.Calls.Skip(from).Where(c => c.StartsWith("evt_sent_background")).Select(c => c.Split(' ').Last()));
         Assert.Contains(FirebaseAnalytics.Calls.Skip(from), c => c.StartsWith("fm_ads {type: interstitial, event: show, screen: menu"));
+    }
+
+    [Fact]
+    public void MediumRectangleShowsCentredOnItsPlaceholderOnTheNextUpdateAndReportsShownAndClosedOnce()
+    {
+        Sdk.Start(seed: 1);
+        Sdk.Initialize();
+        var banners = QuaneRioDominoBanners.Instance;
+        var placeholder = new GameObject("Placeholder").transform;
+        placeholder.position = new Vector3(540, 960);
+        int from = FirebaseAnalytics.Calls.Count;
+
+        banners.ShowMiddleRectBanner(placeholder);
+        Assert.False(banners.IsMiddleRectVisible);
+        Engine.Frame();
+        Assert.True(banners.IsMiddleRectVisible);
+        Assert.True(Sdk.Logged("[ads] AdMob banner 300x250 placeholder-admob-mrec SetPosition 240,710"));
+
+        banners.ShowMiddleRectBanner(placeholder);
+        banners.HideMiddleRectBanner();
+        banners.HideMiddleRectBanner();
+        Engine.Frame();
+        Assert.False(banners.IsMiddleRectVisible);
+        Assert.Equal(new[] { "show", "close" }, FirebaseAnalytics.Calls.Skip(from)
+            .Where(c => c.StartsWith("fm_ads {type: mediumrect")).Select(c => c.Split(' ')[4].TrimEnd(',')));
     }
 
     [Fact]

@@ -99,6 +99,29 @@ public class ConsentAnalyticsTests
     }
 
     [Fact]
+    public void LaunchesAreCountedAcrossRunsAndPlaytimeIsReportedByTheMinute()
+    {
+        var folder = Sdk.Start(seed: 1);
+        int from = FirebaseAnalytics.Calls.Count;
+        Sdk.Initialize();
+        Engine.Frames(61 * 30);
+        Engine.Close();
+        var calls = FirebaseAnalytics.Calls.Skip(from).ToList();
+        Assert.Contains("fm_app_launch {internet: wifi, number: 1}", calls);
+        Assert.Contains("rcid_0 {}", calls);
+        Assert.Equal(new[] { "user_property {fm_played_minutes: 1}", "fm_played_1_minutes {}" },
+            calls.Where(c => c.Contains("played")));
+
+        Sdk.Start(seed: 1, dataFolder: folder);
+        from = FirebaseAnalytics.Calls.Count;
+        Sdk.Initialize();
+        calls = FirebaseAnalytics.Calls.Skip(from).ToList();
+        Assert.Contains("fm_app_launch {internet: wifi, number: 2}", calls);
+        Assert.Contains("fm_app_session_2 {}", calls);
+        Assert.DoesNotContain("rcid_0 {}", calls);
+    }
+
+    [Fact]
     public void CategoriesListedInTheRemoteAnalyticsConfigAreDropped()
     {
         Sdk.Start(seed: 1);

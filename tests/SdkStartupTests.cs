@@ -145,6 +145,7 @@ static class Sdk
         foreach (var type in types)
             foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 if (!field.IsLiteral && !field.IsInitOnly && !field.FieldType.IsValueType) field.SetValue(null, null);
+        typeof(Analytics).GetProperty("CurrentAppScreen").SetValue(null, default(TalriLia.Analytics.AppScreen));
         if (QuaneRioEventManager.GetInstance() == null) new GameObject("QuaneRioEventManager").AddComponent<QuaneRioEventManager>();
     }
 
