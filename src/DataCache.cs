@@ -26,6 +26,10 @@ public static class DataCache
     public static T LoadData<T>(string id)
     {
         T result = default(T);
+        if (!HasData(id))
+        {
+            return result;
+        }
         try
         {
             var data = fsJsonParser.Parse(File.ReadAllText(GetPath(id)));
