@@ -157,4 +157,108 @@ public static class ScreenParts
             i.AddColumnAfterPrefix = true;
         });
     }
+
+    public static UiUtilityPanels Utility(Transform parent, UiUtilityPanel scores = null, UiUtilityPanel settings = null)
+    {
+        return Part<UiUtilityPanels>(parent, "Utility", i => { i.ScoresPanel = scores; i.SettingsPanel = settings; });
+    }
+
+    public static QuaneRioDominoPopupQuestion Question(Transform parent)
+    {
+        return Part<QuaneRioDominoPopupQuestion>(parent, "Question", i =>
+        {
+            i.Title = Loc("Title"); i.Text = Loc("Text"); i.ButtonTextOk = Loc("OK"); i.ButtonTextCancel = Loc("Cancel");
+            i.OnOk = new UnityEngine.Events.UnityEvent();
+            i.OnCancel = new UnityEngine.Events.UnityEvent();
+        });
+    }
+
+    public static UiMenu Menu(Transform parent, UiGameModeSetup setup, UiUtilityPanels utility)
+    {
+        return Part<UiMenu>(parent, "Menu", i =>
+        {
+            i.Buttons = Enumerable.Range(0, 3).Select(n => Part<UiMenuButton>(i.transform, "Mode" + n, b =>
+            {
+                b.Button = Part<Button>(b.transform);
+                b.Name = Text(b.transform);
+            })).ToArray();
+            i.OpenSettings = Part<Button>(i.transform, "OpenSettings");
+            i.OpenTutorial = Part<Button>(i.transform, "OpenTutorial");
+            i.OpenScores = Part<Button>(i.transform, "OpenScores");
+            i.MenuAnimator = Part<Animator>(i.transform);
+            i.Utility = utility;
+            i.GameModeSetup = setup;
+            i.PopupContinueGame = Question(i.transform);
+            i.PopupQuitGame = Question(i.transform);
+        });
+    }
+
+    /// <summary>The panel's content, inactive until the animation shows it, holds the texts and buttons.</summary>
+    public static UiMatchResult MatchResult(RectTransform canvas)
+    {
+        return Part<UiMatchResult>(canvas, "MatchResult", i =>
+        {
+            var content = Objects.Child(i.transform, "Content");
+            content.SetActive(false);
+            var c = content.transform;
+            i.MyTeamTitle = Text(c); i.MyTeamHand = Text(c); i.MyTeamTotal = Text(c);
+            i.OppTeamTitle = Text(c); i.OppTeamHand = Text(c); i.OppTeamTotal = Text(c);
+            i.ContinueButton = Part<Button>(c, "Continue");
+            i.AppearanceDelay = 1f;
+            i.AnimationScript = Part<UiMatchResultAnimationAltetia>(i.transform, "Anim", a => { a.Content = content; a.Anim = Part<Animator>(c); });
+            i.Canvas = canvas.GetComponent<Canvas>();
+            i.Panel = (RectTransform)c;
+            i.MrecPlaceholder = new MediumRectPlaceholder { BannerPlaceholderLE = Part<LayoutElement>(c), RecalculateLayout = (RectTransform)c };
+        });
+    }
+
+    public static UiGameResult GameResult(RectTransform canvas)
+    {
+        return Part<UiGameResult>(canvas, "GameResult", i =>
+        {
+            var content = Objects.Child(i.transform, "Content");
+            content.SetActive(false);
+            var c = content.transform;
+            i.WinTrophy = Objects.Child(c, "Win");
+            i.LoseTrophy = Objects.Child(c, "Lose");
+            i.MyTeamScore = Text(c); i.OppTeamScore = Text(c);
+            i.PlayAgainButton = Part<Button>(c, "PlayAgain");
+            i.RemoveAdsButton = Part<Button>(c, "RemoveAds");
+            i.HomeButton = Part<Button>(c, "Home");
+            i.SettingsButton = Part<Button>(c, "Settings");
+            i.AnimationScript = Part<UiGameResultAnimationAltetia>(i.transform, "Anim", a => { a.Content = content; a.Anim = Part<Animator>(c); });
+            i.DelayBeforeAppear = 2f;
+        });
+    }
+
+    public static UiUtilitySettings SettingsPanel(Transform parent)
+    {
+        return Part<UiUtilitySettings>(parent, "Settings", i =>
+        {
+            i.Content = Objects.Child(i.transform, "Content");
+            i.Content.SetActive(false);
+            var c = i.Content.transform;
+            Func<string, Button> button = name => Part<Button>(c, name);
+            i.CloseButton = button("Close");
+            i.ContactUsButton = button("Contact");
+            i.GameModeSetupButton = button("Setup");
+            i.GameModeSetupParent = i.GameModeSetupButton.gameObject;
+            i.SoundToggle = Part<Toggle>(c, "Sound");
+            i.HighlightMatchingTilesToggle = Part<Toggle>(c, "Highlight");
+            i.HighlightMatchingTilesParent = i.HighlightMatchingTilesToggle.gameObject;
+            i.ShowScoringHintsToggle = Part<Toggle>(c, "Hints");
+            i.ShowScoringHintsParent = i.ShowScoringHintsToggle.gameObject;
+            i.ColorSwitcherButton = button("Colour");
+            i.TutorialButton = button("Tutorial");
+            i.ScoresButton = button("Scores");
+            i.RemoveAdsButton = button("RemoveAds");
+            i.RemoveAdsButtonParent = i.RemoveAdsButton.gameObject;
+            i.RestoreProductsButton = button("Restore");
+            i.RestoreProductsButtonParent = i.RestoreProductsButton.gameObject;
+            i.PolicyButton = button("Policy");
+            i.VersionButton = button("Version");
+            i.VersionPrefix = Loc("Version");
+            i.VersionName = Text(c);
+        });
+    }
 }

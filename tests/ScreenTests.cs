@@ -4,6 +4,7 @@ using Host;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 using Xunit;
 using static ScreenParts;
 
@@ -100,6 +101,36 @@ public class ScreenTests
     }
 
     [Fact]
+    public void RewardedVideoOfferShowsOnTheHumansBoneyardAndItsTileFliesIntoTheHand()
+    {
+        Sdk.Start(seed: 4);
+        Sdk.Initialize();
+        TileSprites();
+        var canvas = Canvas();
+        var hand = HandList(canvas);
+        var boneyard = Boneyard(canvas, hand);
+        var offer = Part<RewardedVideo.UiBoneyardRewardedVideo>(canvas, "Offer", i =>
+        {
+            i.UiBoneyard = boneyard;
+            i.ButtonRewardedVideo = Part<Button>(i.transform);
+            i.ContentExtension = Objects.Child(i.transform, "Extension");
+            i.ButtonVFX = Part<ShiftOffsetLoop>(i.transform, null, v => v.MyMaterial = new Material());
+        });
+        var world = GameWorld.StartGame(GameModeType.Draw);
+        var video = RewardedVideo.QuaneRioDominoRewardedVideo.Instance;
+        world.RunUntil(() => world.BoneyardOpen && video.RewardedVideoLogic.CanReward());
+        Assert.True(offer.ContentExtension.activeSelf && offer.ButtonRewardedVideo.interactable);
+
+        var me = ActorControllerRegistry.Instance.MyPlayer.PlayerReference;
+        int count = me.Hand.Count;
+        Tap(offer.ButtonRewardedVideo);
+        Assert.True(boneyard.Locked);
+        Assert.True(Engine.RunUntil(() => me.Hand.Count == count + 1 && !boneyard.Locked, 120));
+        Assert.Equal(me.Hand, hand.ActualViews.Select(v => v.Tile));
+        Assert.False(offer.ContentExtension.activeSelf);
+    }
+
+    [Fact]
     public void StatisticsPanelShowsEachModesNumbersWhenItOpens()
     {
         GameWorld.Start(seed: 1);
@@ -165,20 +196,98 @@ public class ScreenTests
     }
 
     [Fact]
-    public void EscapeGoesToTheTopPanelAndClosingTheSetupRaisesItsCloseEvent()
+    public void MatchResultShowsTheTeamsScoresAndContinueStartsTheNextMatch()
     {
         GameWorld.Start(seed: 1);
-        GameData.Instance.State.CurrentModeType = GameModeType.AllFives;
+        GameData.Instance.GetModeState(GameModeType.Block).GoalScore = 150;
+        var result = MatchResult(Canvas());
+        var world = GameWorld.StartGame(GameModeType.Block);
+        world.RunUntil(() => world.MatchesFinished == 1);
+        var mode = GameController.Instance.Mode;
+        int me = ActorControllerRegistry.Instance.MyPlayer.PlayerReference.Team;
+        Assert.False(result.ContinueButton.gameObject.activeInHierarchy);
+
+        Assert.True(Engine.RunUntil(() => result.ContinueButton.IsInteractable() && result.ContinueButton.IsActive(), 300));
+        Assert.Equal(mode.GetTeamScore(me).ToString(), result.MyTeamTotal.text);
+        Assert.Equal(mode.GetTeamScore(Team.GetOpponent(me)).ToString(), result.OppTeamTotal.text);
+        Assert.Equal(mode.GetTeamHandsValue(me).ToString(), result.MyTeamHand.text);
+        Assert.Equal(mode.GetTeamHandsValue(Team.GetOpponent(me)).ToString(), result.OppTeamHand.text);
+        Assert.True(((UiMatchResultAnimationAltetia)result.AnimationScript).Anim.IsTriggerSet("OnAppear"));
+
+        Tap(result.ContinueButton);
+        Assert.True(mode.IsMatchInProgress);
+        Assert.False(result.ContinueButton.gameObject.activeInHierarchy);
+        Assert.True(result.ContinueButton.interactable);
+    }
+
+    [Fact]
+    public void GameResultShowsTheWinnerAndPlayAgainStartsANewGame()
+    {
+        GameWorld.Start(seed: 5);
+        var result = GameResult(Canvas());
+        var world = GameWorld.StartGame(GameModeType.Draw);
+        world.PlayToEnd();
+        var mode = GameController.Instance.Mode;
+        int me = ActorControllerRegistry.Instance.MyPlayer.PlayerReference.Team;
+        bool won = world.GameWinner == me;
+        Assert.Equal((won, !won), (result.WinTrophy.activeSelf, result.LoseTrophy.activeSelf));
+        Assert.Equal(mode.GetTeamScore(me).ToString(), result.MyTeamScore.text);
+        Assert.Equal(mode.GetTeamScore(Team.GetOpponent(me)).ToString(), result.OppTeamScore.text);
+        Assert.False(result.PlayAgainButton.gameObject.activeInHierarchy);
+
+        Assert.True(Engine.RunUntil(() => result.PlayAgainButton.IsInteractable() && result.PlayAgainButton.IsActive(), 300));
+        Tap(result.PlayAgainButton);
+        Assert.NotSame(mode, GameController.Instance.Mode);
+        Assert.True(GameController.Instance.Mode.IsMatchInProgress);
+        Assert.Equal(0, GameController.Instance.Mode.GetTeamScore(me));
+        Assert.False(result.PlayAgainButton.gameObject.activeInHierarchy);
+    }
+
+    [Fact]
+    public void GameSetupFromTheMenuWritesThePlayersAndGoalIntoTheModeStateAndTheGameUsesThem()
+    {
+        GameWorld.Start(seed: 1);
+        Scenes.Register();
+        var canvas = Canvas();
+        var setup = GameModeSetup(canvas);
+        var menu = Menu(canvas, setup, Utility(canvas));
+        Engine.Frame();
+        Assert.Equal(new[] { "Block", "Draw", "All Fives" }, menu.Buttons.Select(b => b.Name.text));
+
+        Tap(menu.Buttons[1].Button);
+        Assert.Equal(GameModeType.Draw, GameData.Instance.State.CurrentModeType);
+        Assert.All(menu.Buttons, b => Assert.False(b.Button.interactable));
+        Assert.True(setup.Anim.Content.activeSelf);
+        Assert.Equal("Draw", setup.PlayGameModeText.text);
+        Assert.Equal(new[] { "50", "100", "150" }, setup.GoalScoreOptionTexts.Select(t => t.text));
+        Assert.Equal(new[] { true, false, true }, new[] { setup.PlayersNum2.isOn, setup.PlayersNum4.isOn, setup.GoalScoreOptions[0].isOn });
+        Tap(setup.PlayersNum2);
+        Tap(setup.PlayersNum4);
+        Tap(setup.GoalScoreOptions[0]);
+        Tap(setup.GoalScoreOptions[2]);
+        Tap(setup.PlayGameModeButton);
+        var state = GameData.Instance.GetModeState(GameModeType.Draw);
+        Assert.Equal((4, 150), (state.NumberOfPlayers, state.GoalScore));
+
+        Engine.Frames(2);
+        Assert.Equal("Game", SceneManager.GetActiveScene().name);
+        Assert.Equal(4, GameController.Instance.Mode.Players.Count);
+        Assert.Equal(150, GameController.Instance.Mode.GoalScores);
+    }
+
+    [Fact]
+    public void EscapeGoesToTheTopPanelDownToTheMenusQuitPrompt()
+    {
+        GameWorld.Start(seed: 1);
         var canvas = Canvas();
         var setup = GameModeSetup(canvas);
         var scores = Scores(canvas);
-        int closed = 0;
-        setup.OnClosePanel.AddListener(() => closed++);
+        var menu = Menu(canvas, setup, Utility(canvas, scores));
+        Engine.Frame();
+        Tap(menu.Buttons[2].Button);
+        Tap(menu.OpenScores);
+        Assert.True(scores.IsVisible);
 
-        setup.Show(false);
-        Assert.Equal(new[] { "100", "150", "250" }, setup.GoalScoreOptionTexts.Select(t => t.text));
-        Assert.Equal("All Fives", setup.PlayGameModeText.text);
-        scores.Show();
         Input.PressKey(KeyCode.Escape);
         Engine.Frame();
         Assert.False(scores.IsVisible);
@@ -187,16 +296,72 @@ public class ScreenTests
         Input.PressKey(KeyCode.Escape);
         Engine.Frame();
         Assert.False(setup.Anim.Content.activeSelf);
-        Assert.Equal(1, closed);
+        Assert.All(menu.Buttons, b => Assert.True(b.Button.interactable));
+        Assert.False(Engine.HasQuit);
 
-        setup.Show(true);
         Input.PressKey(KeyCode.Escape);
+        Engine.Frames(3);
+        Assert.True(Engine.HasQuit);
+    }
+
+    [Fact]
+    public void SettingsTogglesChangeSettingsAndThePurchaseButtonsFollowThePlatform()
+    {
+        GameWorld.Start(seed: 1);
+        var settings = Settings.Instance;
+        settings.IsSound = true;
+        settings.HighlightMatchingTiles = false;
+        settings.ShowScoringHints = true;
+        settings.ShowHintSystemOptionsInSettings = true;
+        var panel = SettingsPanel(Canvas());
+
+        panel.Show();
+        Assert.True(panel.Content.activeSelf);
+        Assert.Equal(new[] { true, false, true }, new[] { panel.SoundToggle.isOn, panel.HighlightMatchingTilesToggle.isOn, panel.ShowScoringHintsToggle.isOn });
+        Assert.False(settings.HighlightMatchingTilesChanged);
+        Assert.True(panel.HighlightMatchingTilesParent.activeSelf);
+        Assert.True(panel.RemoveAdsButtonParent.activeSelf);
+        Assert.False(panel.RestoreProductsButtonParent.activeSelf);
+        Assert.Equal("Version " + Application.version, panel.VersionName.text);
+
+        Tap(panel.SoundToggle);
+        Tap(panel.HighlightMatchingTilesToggle);
+        Tap(panel.ShowScoringHintsToggle);
+        Assert.Equal(new[] { false, true, false }, new[] { settings.IsSound, settings.HighlightMatchingTiles, settings.ShowScoringHints });
+        Assert.True(settings.HighlightMatchingTilesChanged && settings.ShowScoringHintsChanged);
+
+        Tap(panel.CloseButton);
+        Assert.False(panel.Content.activeSelf);
+        settings.ShowHintSystemOptionsInSettings = false;
+        panel.Show();
+        Assert.False(panel.HighlightMatchingTilesParent.activeSelf);
+    }
+
+    [Fact]
+    public void ConsentScreenOpensThePageOfTheTappedLink()
+    {
+        GameWorld.Start(seed: 1);
+        var opened = new System.Collections.Generic.List<string>();
+        System.Action<LogType, string> log = (type, text) => { if (text.StartsWith("[url] ")) opened.Add(text.Substring(6)); };
+        TMPro.TextMeshProUGUI main = null;
+        Part<UiGDPRNew>(Canvas(), "GDPR", i =>
+        {
+            i.AcceptButton = Part<Button>(i.transform);
+            i.TextFirstThingsFirst = Part<TMPro.TextMeshProUGUI>(i.transform);
+            i.TextHint = Part<TMPro.TextMeshProUGUI>(i.transform);
+            i.TextMain = main = Part<TMPro.TextMeshProUGUI>(i.transform);
+            main.rectTransform.sizeDelta = new Vector2(340, 100);
+            i.TextLinks = main.gameObject.AddComponent<UiTMPLinks>();
+            i.MainLoc = Loc("Read our <link=\"terms\">terms</link> and <link=\"privacy\">privacy policy</link>.");
+        });
         Engine.Frame();
-        Assert.True(setup.Anim.Content.activeSelf);
-        Tap(setup.PlayersNum2);
-        Tap(setup.PlayersNum4);
-        Tap(setup.GoalScoreOptions[0]);
-        Tap(setup.GoalScoreOptions[2]);
-        Assert.Equal((4, 250), (setup.GetSelectedNumberOfPlayers(), setup.GetSelectedGoalScores()));
+        Debug.Logged += log;
+        try
+        {
+            foreach (var x in new[] { 55f, -55f, -160f })
+                ((UnityEngine.EventSystems.IPointerClickHandler)main.GetComponent<UiTMPLinks>()).OnPointerClick(new PointerEventData(null) { position = new Vector2(x, 0) });
+        }
+        finally { Debug.Logged -= log; }
+        Assert.Equal(new[] { GameData.Instance.Config.PrivacyAndPolicyLink, GameData.Instance.Config.UserAgreementLink }, opened);
     }
 }

@@ -67,8 +67,8 @@ namespace RewardedVideo
 
             var isMyTurn = ActorControllerRegistry.Instance.MyPlayer.IsMyTurn();
 
-            // The offer is only for the local player, on seat Player1, and only on their turn.
-            if (!isMyTurn || actor.SeatType != SeatType.Player1)
+            // The offer is only for the local player, who sits at the bottom, and only on their turn.
+            if (!isMyTurn || actor.SeatType != ActorSeatType.Bottom)
             {
                 DisablePanel();
                 return;
