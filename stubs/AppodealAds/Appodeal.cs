@@ -1,4 +1,4 @@
-// Stand-in for the Appodeal Unity plugin: cached ads load on a later frame, a shown interstitial or rewarded video reports shown, then closed, on later frames; calls are logged as [ads].
+// Stand-in for the Appodeal Unity plugin: cached ads load on a later frame (a banner shown before then shows once loaded), a shown interstitial or rewarded video reports shown, then closed, on later frames; calls are logged as [ads].
 using System.Collections.Generic;
 using StandIns;
 using UnityEngine;
@@ -54,6 +54,7 @@ namespace AppodealAds.Unity.Api
         static IBannerAdListener bannerListener;
         static IInterstitialAdListener interstitialListener;
         static IRewardedVideoAdListener rewardedVideoListener;
+        static bool bannerShowPending;
 
         static readonly int[] Types = { INTERSTITIAL, BANNER, REWARDED_VIDEO, MREC };
 
@@ -104,6 +105,11 @@ namespace AppodealAds.Unity.Api
                     lock (gate) loaded.Add(t);
                     Debug.Log("[ads] Appodeal " + Name(t) + " loaded");
                     if (t == BANNER) bannerListener?.onBannerLoaded(false);
+                    if (t == BANNER && bannerShowPending)
+                    {
+                        bannerShowPending = false;
+                        show(BANNER);
+                    }
                     else if (t == INTERSTITIAL) interstitialListener?.onInterstitialLoaded(false);
                     else if (t == REWARDED_VIDEO) rewardedVideoListener?.onRewardedVideoLoaded(false);
                 });
@@ -138,6 +144,8 @@ namespace AppodealAds.Unity.Api
             }
             if (type == 0)
             {
+                // A banner asked for before it has loaded is shown once it loads.
+                if ((adTypes & BANNER) != 0) bannerShowPending = true;
                 Debug.Log("[ads] Appodeal show " + Name(adTypes) + ": not loaded");
                 return false;
             }
@@ -175,6 +183,10 @@ namespace AppodealAds.Unity.Api
             return true;
         }
 
-        public static void hide(int adTypes) { Debug.Log("[ads] Appodeal hide " + Name(adTypes)); }
+        public static void hide(int adTypes)
+        {
+            if ((adTypes & BANNER) != 0) bannerShowPending = false;
+            Debug.Log("[ads] Appodeal hide " + Name(adTypes));
+        }
     }
 }
