@@ -43,9 +43,16 @@ public class GameWorld : MonoBehaviour, IActorOpenBoneyard, IActorCloseBoneyard,
     {
         GameData.Instance.State.CurrentModeType = mode;
         Scenes.BuildGame();
+        var world = Watch();
+        Engine.Frame();
+        return world;
+    }
+
+    /// <summary>A watcher of the game's events in the current scene.</summary>
+    public static GameWorld Watch()
+    {
         var world = new GameObject("GameWorld").AddComponent<GameWorld>();
         GameEventsDispatcher.Instance.Subscribe(world);
-        Engine.Frame();
         return world;
     }
 
