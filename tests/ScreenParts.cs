@@ -9,9 +9,9 @@ using UnityEngine.UI;
 /// <summary>Builds screen components as their scenes would, with the fields their code reads.</summary>
 public static class ScreenParts
 {
-    public static void Tap(Component control)
+    public static void Tap(Component control, Vector2 position = default(Vector2))
     {
-        ((IPointerClickHandler)control).OnPointerClick(new PointerEventData(null));
+        ((IPointerClickHandler)control).OnPointerClick(new PointerEventData(null) { position = position });
     }
 
     public static T Part<T>(Transform parent, string name = null, Action<T> setup = null) where T : Component

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using DominoLogic;
 using Host;
@@ -168,11 +169,11 @@ public class ScreenTests
         Settings.Instance.ColorIndex = 7;
         var colors = ScriptableObject.CreateInstance<UiSkinAltetiaColors>();
         colors.Colors = new[] { Color.red, Color.green, Color.yellow }.Select(c => new UiSkinAltetiaColors.ColorData { ColorBase = c }).ToArray();
-        var skin = Part<UiSkinAltetia>(null, "Skin", i => i.ColorsData = colors);
+        Part<UiSkinAltetia>(null, "Skin", i => i.ColorsData = colors);
         var image = Part<Image>(null);
         Part<UiSkinAltetiaApplyColor>(null, "Apply", i => i.Img = image);
-        var heard = new System.Collections.Generic.List<int>();
-        var listener = Part<SkinListener>(null, "Listener", i => i.Heard = heard);
+        var heard = new List<int>();
+        Part<SkinListener>(null, "Listener", i => i.Heard = heard);
         Engine.Frame();
         Assert.Equal(0, Settings.Instance.ColorIndex);
         Assert.Equal(Color.red, image.color);
@@ -190,7 +191,7 @@ public class ScreenTests
 
     public class SkinListener : MonoBehaviour, ISkinColorChanged
     {
-        public System.Collections.Generic.List<int> Heard;
+        public List<int> Heard;
         void Awake() { GameEventsDispatcher.Instance.Subscribe(this); }
         void ISkinColorChanged.OnSkinColorChanged(int colorIndex) { Heard.Add(colorIndex); }
     }
@@ -341,7 +342,7 @@ public class ScreenTests
     public void ConsentScreenOpensThePageOfTheTappedLink()
     {
         GameWorld.Start(seed: 1);
-        var opened = new System.Collections.Generic.List<string>();
+        var opened = new List<string>();
         System.Action<LogType, string> log = (type, text) => { if (text.StartsWith("[url] ")) opened.Add(text.Substring(6)); };
         TMPro.TextMeshProUGUI main = null;
         Part<UiGDPRNew>(Canvas(), "GDPR", i =>
@@ -358,8 +359,7 @@ public class ScreenTests
         Debug.Logged += log;
         try
         {
-            foreach (var x in new[] { 55f, -55f, -160f })
-                ((UnityEngine.EventSystems.IPointerClickHandler)main.GetComponent<UiTMPLinks>()).OnPointerClick(new PointerEventData(null) { position = new Vector2(x, 0) });
+            foreach (var x in new[] { 55f, -55f, -160f }) Tap(main.GetComponent<UiTMPLinks>(), new Vector2(x, 0));
         }
         finally { Debug.Logged -= log; }
         Assert.Equal(new[] { GameData.Instance.Config.PrivacyAndPolicyLink, GameData.Instance.Config.UserAgreementLink }, opened);
