@@ -15,7 +15,7 @@ public class SettingsTests
     [InlineData(SettingsMigrationCompany.Ellavio)]
     public void FirstRunTakesOldKeysAndRemoteDefaultsAndASecondRunLoadsThem(SettingsMigrationCompany company)
     {
-        var folder = GameWorld.Clear();
+        var folder = Sdk.Clear();
         PlayerPrefs.SetInt("SoundOn", 0);
         PlayerPrefs.SetString("LayoutColor", "Cyan");
         PlayerPrefs.SetInt("CurrentLayoutEllavio", 2);
