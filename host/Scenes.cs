@@ -36,6 +36,7 @@ namespace Host
             Objects.Create<Loader>("Loader");
         }
 
+        /// <summary>The menu's content is screen UI only; there is no screen here.</summary>
         static void BuildMenu()
         {
         }
@@ -106,6 +107,26 @@ namespace Host
                 i.TileScoreAnimatorPrefab = Prefabs.TileScoreAnimator();
             });
             Objects.Create<TileViewRegistry>("TileViewRegistry");
+            var canvas = Objects.Create<Canvas>("Canvas", i => ((RectTransform)i.transform).sizeDelta = new Vector2(Screen.width, Screen.height));
+            var playArea = Objects.Create<TableLayoutPlayArea>("PlayArea",
+                i => ((RectTransform)i.transform).sizeDelta = new Vector2(Screen.width, Screen.height * 0.6f), canvas.transform);
+            Objects.Create<TableLayout>("Table", i =>
+            {
+                i.TablePlayArea = playArea;
+                i.gameObject.AddComponent<CameraZoom>();
+                i.gameObject.AddComponent<TableLayoutHandler>();
+            });
+            Objects.Create<TablePlaceholders>("TablePlaceholders", i =>
+            {
+                i.MarkerSize = new Vector2(1, 2);
+                i.Markers = new TablePlaceholderMarker[8];
+                for (int n = 0; n < i.Markers.Length; n++)
+                {
+                    i.Markers[n] = Objects.Child(i.transform, "Marker").AddComponent<TablePlaceholderMarker>();
+                    i.Markers[n].ScoreLabel = i.Markers[n].gameObject.AddComponent<TextMesh>();
+                }
+            });
+            Objects.Create<TableCleaning>("TableCleaning");
             Objects.Create<ActorControllerRegistry>("ActorControllerRegistry");
             Objects.Create<GameSoundHandler>("GameSoundHandler");
             Objects.Create<GameController>("GameController");
