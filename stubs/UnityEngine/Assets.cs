@@ -47,7 +47,6 @@ namespace UnityEngine
             return asset;
         }
 
-        public static void UnloadUnusedAssets() { }
     }
 
     public static class JsonUtility
@@ -61,9 +60,6 @@ namespace UnityEngine
 
         public static T FromJson<T>(string json) { return JsonConvert.DeserializeObject<T>(json, Settings); }
         public static object FromJson(string json, Type type) { return JsonConvert.DeserializeObject(json, type, Settings); }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite) { JsonConvert.PopulateObject(json, objectToOverwrite, Settings); }
-        public static string ToJson(object obj) { return JsonConvert.SerializeObject(obj, Settings); }
-        public static string ToJson(object obj, bool prettyPrint) { return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, Settings); }
 
         /// <summary>Unity's rules: public fields and [SerializeField] private ones, no properties.</summary>
         class UnityFieldResolver : DefaultContractResolver
@@ -110,7 +106,6 @@ namespace UnityEngine
     {
         public Color color { get; set; } = Color.white;
         public Vector2 mainTextureOffset { get; set; }
-        public Vector2 mainTextureScale { get; set; } = Vector2.one;
         public Material() { }
         public Material(Material source) { color = source.color; mainTextureOffset = source.mainTextureOffset; }
     }
@@ -146,12 +141,8 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
-        public bool mute { get; set; }
         public void PlayOneShot(AudioClip clip) { Debug.Log("[audio] " + (clip ? clip.name : "none")); }
         public void PlayOneShot(AudioClip clip, float volumeScale) { PlayOneShot(clip); }
-        public void Play() { PlayOneShot(clip); }
-        public void Stop() { }
     }
 
     /// <summary>An orthographic camera; Camera.main is the first active one tagged MainCamera.</summary>
@@ -161,8 +152,6 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
         public float aspect { get { return (float)Screen.width / Screen.height; } }
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
 
         public static Camera main
         {
@@ -183,7 +172,5 @@ namespace UnityEngine
             return new Vector3((local.x / w + 0.5f) * Screen.width, (local.y / h + 0.5f) * Screen.height, local.z);
         }
 
-        public Vector3 ViewportToWorldPoint(Vector3 p) { return ScreenToWorldPoint(new Vector3(p.x * Screen.width, p.y * Screen.height, p.z)); }
-        public Vector3 WorldToViewportPoint(Vector3 p) { var s = WorldToScreenPoint(p); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
     }
 }

@@ -79,7 +79,7 @@ namespace UnityEngine
             if (from is RectTransform a && to is RectTransform b)
             {
                 b.anchorMin = a.anchorMin; b.anchorMax = a.anchorMax; b.pivot = a.pivot;
-                b.sizeDelta = a.sizeDelta; b.offsetMin = a.offsetMin; b.offsetMax = a.offsetMax;
+                b.sizeDelta = a.sizeDelta;
             }
         }
 

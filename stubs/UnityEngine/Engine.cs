@@ -170,20 +170,9 @@ namespace UnityEngine
                     coroutine.ready = () => Time.time >= until - 0.0001f;
                     return;
                 }
-                if (current is WaitForSecondsRealtime waitRealtime)
-                {
-                    float until = Time.time + waitRealtime.seconds;
-                    coroutine.ready = () => Time.time >= until - 0.0001f;
-                    return;
-                }
                 if (current is Coroutine other)
                 {
                     coroutine.ready = () => other.done;
-                    return;
-                }
-                if (current is AsyncOperation operation)
-                {
-                    coroutine.ready = () => operation.isDone;
                     return;
                 }
                 return;

@@ -13,8 +13,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get { return deltaTime; } }
         public static float time { get; private set; }
-        public static float unscaledTime { get { return time; } }
-        public static float realtimeSinceStartup { get { return time; } }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
 
@@ -68,7 +66,6 @@ namespace UnityEngine
         public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception.ToString()); }
         public static void LogException(Exception exception, Object context) { LogException(exception); }
-        public static bool isDebugBuild { get { return true; } }
     }
 
     public enum RuntimePlatform { Android = 11, IPhonePlayer = 8, LinuxPlayer = 13 }
@@ -78,7 +75,6 @@ namespace UnityEngine
     public static class Application
     {
         public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
         public static bool isFocused { get { return true; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static string version { get { return "1.0"; } }
@@ -131,7 +127,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value); }
 
         public static int GetInt(string key, int defaultValue = 0)
@@ -140,11 +135,6 @@ namespace UnityEngine
             return Values.TryGetValue(key, out v) && (v is long || v is int) ? Convert.ToInt32(v) : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            object v;
-            return Values.TryGetValue(key, out v) && (v is double || v is long) ? Convert.ToSingle(v) : defaultValue;
-        }
 
         public static string GetString(string key, string defaultValue = "")
         {
@@ -152,8 +142,6 @@ namespace UnityEngine
             return Values.TryGetValue(key, out v) && v is string s ? s : defaultValue;
         }
 
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save() { File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values)); }
     }
 
@@ -162,11 +150,8 @@ namespace UnityEngine
         public static int width { get; set; } = 1080;
         public static int height { get; set; } = 1920;
         public static float dpi { get { return 320f; } }
-        public static Rect safeArea { get { return new Rect(0, 0, width, height); } }
-        public static int sleepTimeout { get; set; }
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
     public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13 }
 
@@ -181,13 +166,7 @@ namespace UnityEngine
         internal static void EndFrame() { pressed.Clear(); }
 
         public static bool multiTouchEnabled { get; set; } = true;
-        public static int touchCount { get { return 0; } }
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
         public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key); }
-        public static bool GetKey(KeyCode key) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
     }
 
     public enum SystemLanguage
@@ -196,12 +175,5 @@ namespace UnityEngine
         Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
         Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
         Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
-    }
-
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
     }
 }
