@@ -41,7 +41,6 @@ namespace AppodealAds.Unity.Api
 {
     public static class Appodeal
     {
-        public const int NONE = 0;
         public const int INTERSTITIAL = 1;
         public const int BANNER = 4;
         public const int REWARDED_VIDEO = 128;

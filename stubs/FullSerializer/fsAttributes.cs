@@ -20,10 +20,5 @@ namespace FullSerializer
         public fsPropertyAttribute()
         {
         }
-
-        public fsPropertyAttribute(string name)
-        {
-            Name = name;
-        }
     }
 }

@@ -63,10 +63,5 @@ namespace FullSerializer
         {
             return data.Token.ToString(Formatting.None);
         }
-
-        public static string PrettyJson(fsData data)
-        {
-            return data.Token.ToString(Formatting.Indented);
-        }
     }
 }

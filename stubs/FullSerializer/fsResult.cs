@@ -24,8 +24,6 @@ namespace FullSerializer
 
         public bool Succeeded => !_failed;
 
-        public bool Failed => _failed;
-
         public string FormattedMessages => _message ?? string.Empty;
 
         public fsResult AssertSuccess()

@@ -1,4 +1,4 @@
-// Stand-in for the Google Analytics v4 Unity plugin (GoogleAnalyticsV4 component, EventHitBuilder): each call is recorded in GoogleAnalyticsV4.Calls and logged as [analytics]; nothing is sent.
+// Stand-in for the Google Analytics v4 Unity plugin (GoogleAnalyticsV4 component, EventHitBuilder): each call is logged as [analytics]; nothing is sent.
 using System.Collections.Generic;
 using StandIns;
 using UnityEngine;
@@ -52,9 +52,6 @@ public class GoogleAnalyticsV4 : MonoBehaviour
             return instance;
         }
     }
-
-    /// <summary>Stand-in's own: every call so far as "name {parameters}", oldest first.</summary>
-    public static List<string> Calls { get { return record.Lines; } }
 
     void Awake()
     {

@@ -6,34 +6,22 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     [Serializable]
-    public abstract class UnityEventBase
-    {
-        public void RemoveAllListeners() { Clear(); }
-        protected abstract void Clear();
-    }
-
-    [Serializable]
-    public class UnityEvent : UnityEventBase
+    public class UnityEvent
     {
         [NonSerialized] List<UnityAction> listeners = new List<UnityAction>();
         List<UnityAction> Listeners { get { return listeners ?? (listeners = new List<UnityAction>()); } }
         public void AddListener(UnityAction call) { Listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { Listeners.Remove(call); }
-        protected override void Clear() { Listeners.Clear(); }
         public void Invoke() { foreach (var l in Listeners.ToArray()) l(); }
     }
 
     [Serializable]
-    public class UnityEvent<T0> : UnityEventBase
+    public class UnityEvent<T0>
     {
         [NonSerialized] List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         List<UnityAction<T0>> Listeners { get { return listeners ?? (listeners = new List<UnityAction<T0>>()); } }
         public void AddListener(UnityAction<T0> call) { Listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { Listeners.Remove(call); }
-        protected override void Clear() { Listeners.Clear(); }
         public void Invoke(T0 arg0) { foreach (var l in Listeners.ToArray()) l(arg0); }
     }
 }

@@ -1,8 +1,7 @@
-// Stand-in for UnityEngine.UI's layout system: LayoutElement, LayoutGroup, the groups, LayoutRebuilder.
+// Stand-in for UnityEngine.UI's layout system: LayoutElement, LayoutGroup, GridLayoutGroup, LayoutRebuilder.
 // A rebuild computes sizes bottom-up and places children top-down, width first, then height.
 // Children are placed by local position inside the parent's rect (the stand-in's anchoredPosition
-// is the local position); the horizontal and vertical groups keep the children's own sizes and
-// align them to the upper left.
+// is the local position).
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.EventSystems;
@@ -31,13 +30,6 @@ namespace UnityEngine.UI
 
         /// <summary>The active child RectTransforms, gathered by CalculateLayoutInputHorizontal.</summary>
         protected List<RectTransform> rectChildren { get { return m_RectChildren; } }
-
-        public float minWidth { get { return totalMin.x; } }
-        public float preferredWidth { get { return totalPreferred.x; } }
-        public float flexibleWidth { get { return totalFlexible.x; } }
-        public float minHeight { get { return totalMin.y; } }
-        public float preferredHeight { get { return totalPreferred.y; } }
-        public float flexibleHeight { get { return totalFlexible.y; } }
 
         public virtual void CalculateLayoutInputHorizontal()
         {
@@ -82,58 +74,7 @@ namespace UnityEngine.UI
             }
             rect.localPosition = position;
         }
-
-        /// <summary>A child's preferred size: its LayoutElement's or LayoutGroup's when set, else its own size.</summary>
-        protected static float PreferredSize(RectTransform rect, int axis)
-        {
-            var element = rect.GetComponent<LayoutElement>();
-            float size = element && element.enabled ? (axis == 0 ? element.preferredWidth : element.preferredHeight) : -1f;
-            var group = rect.GetComponent<LayoutGroup>();
-            if (size < 0f && group && group.enabled) size = axis == 0 ? group.preferredWidth : group.preferredHeight;
-            return size >= 0f ? size : rect.sizeDelta[axis];
-        }
     }
-
-    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
-    {
-        [SerializeField] protected float m_Spacing;
-
-        public float spacing { get { return m_Spacing; } set { m_Spacing = value; } }
-
-        protected abstract int MainAxis { get; }
-
-        protected void CalcAlongAxis(int axis)
-        {
-            float pad = axis == 0 ? padding.horizontal : padding.vertical, total = 0f;
-            foreach (var child in rectChildren)
-            {
-                float size = PreferredSize(child, axis);
-                total = axis == MainAxis ? total + size : Mathf.Max(total, size);
-            }
-            if (axis == MainAxis && rectChildren.Count > 1) total += m_Spacing * (rectChildren.Count - 1);
-            SetLayoutInputForAxis(pad + total, pad + total, 0f, axis);
-        }
-
-        protected void SetChildrenAlongAxis(int axis)
-        {
-            float pos = axis == 0 ? padding.left : padding.top;
-            foreach (var child in rectChildren)
-            {
-                float size = PreferredSize(child, axis);
-                SetChildAlongAxis(child, axis, pos, size);
-                if (axis == MainAxis) pos += size + m_Spacing;
-            }
-        }
-
-        public override void CalculateLayoutInputHorizontal() { base.CalculateLayoutInputHorizontal(); CalcAlongAxis(0); }
-        public override void CalculateLayoutInputVertical() { CalcAlongAxis(1); }
-        public override void SetLayoutHorizontal() { SetChildrenAlongAxis(0); }
-        public override void SetLayoutVertical() { SetChildrenAlongAxis(1); }
-    }
-
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { protected override int MainAxis { get { return 0; } } }
-
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { protected override int MainAxis { get { return 1; } } }
 
     /// <summary>Cells of cellSize in rows from the upper left, as many columns as fit the width.</summary>
     public class GridLayoutGroup : LayoutGroup

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.UI.ScrollRect: drags move the content, clamped to the viewport's edges.
-// No inertia or elasticity; the normalized positions are plain maths on the rects.
+// No inertia or elasticity; the horizontal normalized position is plain maths on the rects.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -15,17 +15,11 @@ namespace UnityEngine.UI
         bool dragging;
 
         public RectTransform content { get { return m_Content; } set { m_Content = value; } }
-        public RectTransform viewport { get { return m_Viewport; } set { m_Viewport = value; } }
-        public bool horizontal { get { return m_Horizontal; } set { m_Horizontal = value; } }
-        public bool vertical { get { return m_Vertical; } set { m_Vertical = value; } }
 
         RectTransform ViewRect { get { return m_Viewport != null ? m_Viewport : (RectTransform)transform; } }
 
         /// <summary>0 with the content's left edge at the viewport's, 1 with the right edges together.</summary>
         public float horizontalNormalizedPosition { get { return GetNormalized(0); } set { SetNormalized(0, value); } }
-
-        /// <summary>0 with the bottom edges together, 1 with the top edges together.</summary>
-        public float verticalNormalizedPosition { get { return GetNormalized(1); } set { SetNormalized(1, value); } }
 
         // The content is a child of the view rect: its edge in the view's space is its local
         // position plus its own rect's minimum.

@@ -34,10 +34,8 @@ namespace UnityEngine
 
     public class SpriteRenderer : Renderer
     {
-        [SerializeField] Sprite m_Sprite;
         [SerializeField] Color m_Color = Color.white;
 
-        public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
         public Color color { get { return m_Color; } set { m_Color = value; } }
     }
 
@@ -53,16 +51,15 @@ namespace UnityEngine
     [System.Flags]
     public enum DrivenTransformProperties
     {
-        None = 0, AnchoredPositionX = 2, AnchoredPositionY = 4, AnchoredPosition = 6,
+        AnchoredPosition = 6,
         AnchorMinX = 256, AnchorMinY = 512, AnchorMaxX = 1024, AnchorMaxY = 2048,
-        SizeDeltaX = 4096, SizeDeltaY = 8192, SizeDelta = 12288
+        SizeDelta = 12288
     }
 
     /// <summary>Marks properties as driven by a layout; only the editor reads it, so it records nothing.</summary>
     public struct DrivenRectTransformTracker
     {
         public void Add(Object driver, RectTransform rectTransform, DrivenTransformProperties drivenProperties) { }
-        public void Clear() { }
     }
 
     /// <summary>Screen and UI space conversions; a null camera means a screen-space overlay canvas,
