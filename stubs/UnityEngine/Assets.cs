@@ -59,7 +59,6 @@ namespace UnityEngine
         };
 
         public static T FromJson<T>(string json) { return JsonConvert.DeserializeObject<T>(json, Settings); }
-        public static object FromJson(string json, Type type) { return JsonConvert.DeserializeObject(json, type, Settings); }
 
         /// <summary>Unity's rules: public fields and [SerializeField] private ones, no properties.</summary>
         class UnityFieldResolver : DefaultContractResolver
@@ -104,30 +103,11 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Color color { get; set; } = Color.white;
         public Vector2 mainTextureOffset { get; set; }
-        public Material() { }
-        public Material(Material source) { color = source.color; mainTextureOffset = source.mainTextureOffset; }
     }
 
-    /// <summary>Placeholder art: a sprite is a blank rectangle of the given size.</summary>
-    public class Sprite : Object
-    {
-        public Rect rect { get; set; } = new Rect(0, 0, 100, 100);
-        public Vector2 pivot { get; set; } = new Vector2(50, 50);
-        public float pixelsPerUnit { get; set; } = 100f;
-        public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0)); } }
-    }
-
-    public struct Bounds
-    {
-        public Vector3 center { get; set; }
-        public Vector3 size { get; set; }
-        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-        public Vector3 extents { get { return size * 0.5f; } }
-        public Vector3 min { get { return center - extents; } }
-        public Vector3 max { get { return center + extents; } }
-    }
+    /// <summary>Placeholder art: a sprite holds no image.</summary>
+    public class Sprite : Object { }
 
     public class AudioClip : Object { }
 
@@ -140,17 +120,13 @@ namespace UnityEngine
     /// <summary>Plays nothing: PlayOneShot logs the clip's name.</summary>
     public class AudioSource : Behaviour
     {
-        public AudioClip clip { get; set; }
         public void PlayOneShot(AudioClip clip) { Debug.Log("[audio] " + (clip ? clip.name : "none")); }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { PlayOneShot(clip); }
     }
 
     /// <summary>An orthographic camera; Camera.main is the first active one tagged MainCamera.</summary>
     public class Camera : Behaviour
     {
-        public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5f;
-        public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
         public static Camera main

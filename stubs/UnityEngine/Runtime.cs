@@ -35,9 +35,6 @@ namespace UnityEngine
         /// <summary>Integer range: max is exclusive (min when max &lt;= min).</summary>
         public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
 
-        /// <summary>Float range: max is inclusive.</summary>
-        public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
-
         public static float value { get { return (float)generator.NextDouble(); } }
     }
 
@@ -56,16 +53,12 @@ namespace UnityEngine
         }
 
         public static void Log(object message) { Write(LogType.Log, Convert.ToString(message)); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { Write(LogType.Warning, Convert.ToString(message)); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
-        public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
         public static void LogError(object message) { Write(LogType.Error, Convert.ToString(message)); }
         public static void LogError(object message, Object context) { LogError(message); }
         public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception.ToString()); }
-        public static void LogException(Exception exception, Object context) { LogException(exception); }
     }
 
     public enum RuntimePlatform { Android = 11, IPhonePlayer = 8, LinuxPlayer = 13 }
@@ -78,7 +71,6 @@ namespace UnityEngine
         public static bool isFocused { get { return true; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static string version { get { return "1.0"; } }
-        public static string identifier { get { return "com.example.dominoes"; } }
         public static int targetFrameRate { get; set; } = -1;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
@@ -135,7 +127,6 @@ namespace UnityEngine
             return Values.TryGetValue(key, out v) && (v is long || v is int) ? Convert.ToInt32(v) : defaultValue;
         }
 
-
         public static string GetString(string key, string defaultValue = "")
         {
             object v;
@@ -151,7 +142,6 @@ namespace UnityEngine
         public static int height { get; set; } = 1920;
         public static float dpi { get { return 320f; } }
     }
-
 
     public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13 }
 

@@ -23,8 +23,6 @@ namespace UnityEngine
         }
 
         public Transform root { get { return parentValue == null ? this : parentValue.root; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         public Vector3 position
@@ -47,7 +45,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 point) { return position + rotation * Vector3.Scale(lossyScale, point); }
@@ -58,7 +55,6 @@ namespace UnityEngine
             var s = lossyScale;
             return new Vector3(Div(local.x, s.x), Div(local.y, s.y), Div(local.z, s.z));
         }
-
 
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
@@ -87,20 +83,6 @@ namespace UnityEngine
                 }
             }
         }
-
-
-        public Transform Find(string name)
-        {
-            Transform current = this;
-            foreach (var part in name.Split('/'))
-            {
-                current = current.children.FirstOrDefault(c => c.name == part);
-                if (current == null) return null;
-            }
-            return current;
-        }
-
-
 
         public void SetSiblingIndex(int index)
         {
@@ -133,9 +115,6 @@ namespace UnityEngine
         {
             get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); }
         }
-
-
-
 
     }
 }
