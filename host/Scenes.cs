@@ -100,14 +100,15 @@ namespace Host
 
         public static void BuildGame()
         {
-            Objects.Create<Camera>("Main Camera", i => i.tag = "MainCamera");
+            var camera = Objects.Create<Camera>("Main Camera", i => i.tag = "MainCamera");
             Objects.Create<TileViewFactory>("TileViewFactory", i =>
             {
                 i.TilePrefab = Prefabs.Tile();
                 i.TileScoreAnimatorPrefab = Prefabs.TileScoreAnimator();
             });
             Objects.Create<TileViewRegistry>("TileViewRegistry");
-            var canvas = Objects.Create<Canvas>("Canvas", i => ((RectTransform)i.transform).sizeDelta = new Vector2(Screen.width, Screen.height));
+            // A Screen Space - Camera canvas: it moves with the camera, the play area at its centre.
+            var canvas = Objects.Create<Canvas>("Canvas", i => ((RectTransform)i.transform).sizeDelta = new Vector2(Screen.width, Screen.height), camera.transform);
             var playArea = Objects.Create<TableLayoutPlayArea>("PlayArea",
                 i => ((RectTransform)i.transform).sizeDelta = new Vector2(Screen.width, Screen.height * 0.6f), canvas.transform);
             Objects.Create<TableLayout>("Table", i =>
@@ -123,7 +124,7 @@ namespace Host
                 for (int n = 0; n < i.Markers.Length; n++)
                 {
                     i.Markers[n] = Objects.Child(i.transform, "Marker").AddComponent<TablePlaceholderMarker>();
-                    i.Markers[n].ScoreLabel = i.Markers[n].gameObject.AddComponent<TextMesh>();
+                    i.Markers[n].ScoreLabel = Objects.Child(i.Markers[n].transform, "ScoreLabel").AddComponent<TextMesh>();
                 }
             });
             Objects.Create<TableCleaning>("TableCleaning");

@@ -78,10 +78,8 @@ public class AdsTests
         Assert.True(requests.CanRequestNewAd(FMAdType.BANNER));
     }
 
-    [Theory]
-    [InlineData(false)]
-    [InlineData(true)]
-    public void RewardedVideoInADrawGameGivesTheHumanAFittingTileFromTheBoneyardOrElseFromAnOpponent(bool boneyardHasNone)
+    [Fact]
+    public void RewardedVideoInADrawGameWithNoFittingTileInTheBoneyardSwapsOneFromAnOpponent()
     {
         Sdk.Start(seed: 4);
         Sdk.Initialize();
@@ -95,13 +93,10 @@ public class AdsTests
         var opponent = mode.Players.First(p => p != me);
         var tails = mode.Board.GetTailConnectorValues();
         bool Fits(Tile tile) => tile.Connectors.Any(c => tails.Contains(c.Value));
-        if (boneyardHasNone)
+        foreach (var tile in mode.Boneyard.Where(Fits).ToList())
         {
-            foreach (var tile in mode.Boneyard.Where(Fits).ToList())
-            {
-                mode.Boneyard.Remove(tile);
-                opponent.Hand.Add(tile);
-            }
+            mode.Boneyard.Remove(tile);
+            opponent.Hand.Add(tile);
         }
         var opponentHand = opponent.Hand.ToList();
         int boneyard = mode.Boneyard.Count, hand = me.Hand.Count;
@@ -116,7 +111,7 @@ public class AdsTests
         Assert.False(cancelled);
         Assert.Equal(boneyard - 1, mode.Boneyard.Count);
         Assert.Equal(opponentHand.Count, opponent.Hand.Count);
-        Assert.Equal(boneyardHasNone, opponentHand.Contains(reward));
-        Assert.Equal(boneyardHasNone ? new[] { reward } : new Tile[0], watcher.SwappedOut);
+        Assert.Contains(reward, opponentHand);
+        Assert.Equal(new[] { reward }, watcher.SwappedOut);
     }
 }

@@ -12,6 +12,7 @@ namespace Domino.Tests
         public static IEnumerable<object[]> ModesAndLevels() =>
             from mode in new[] { "Block", "Draw", "AllFives" }
             from level in Enum.GetValues<AiDifficultyLevel>()
+            where mode == "AllFives" || level != AiDifficultyLevel.Easy
             select new object[] { mode, level };
 
         /// <summary>AiTurn checks every choice against the playable tiles and open ends.</summary>

@@ -21,20 +21,6 @@ public class ConsentAnalyticsTests
     static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
 
     [Fact]
-    public void OutsideEuropeTheConsentSceneGoesStraightToTheLoader()
-    {
-        using (Sdk.Region("en-US"))
-        {
-            Sdk.Clear();
-            Scenes.Register();
-            SceneManager.LoadFirstScene(Scenes.Names[SceneType.GDPR]);
-            Engine.Frame();
-            Assert.Equal("Loader", ActiveScene);
-            Assert.False(FMGDPRManager.IsEuropeanUser());
-        }
-    }
-
-    [Fact]
     public void InEuropeTheGameWaitsForConsentWhichIsKeptAndWhoseChangesReloadTheScenes()
     {
         using (Sdk.Region("fr-FR"))

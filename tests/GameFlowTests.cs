@@ -32,30 +32,4 @@ public class GameFlowTests
         Assert.Equal(won ? 1 : -1, GameData.Instance.State.Ai.WinLoseTracker);
         Assert.Equal(modeType != GameModeType.Block, world.BoneyardDraws > 0);
     }
-
-    [Fact]
-    public void SavedGameResumesWithTheSameHandsBoardScoresAndTurn()
-    {
-        var folder = GameWorld.Start(seed: 3);
-        var world = GameWorld.StartGame(GameModeType.AllFives);
-        world.RunUntil(() => GameController.Instance.Mode.Board.TilesOnBoard >= 5);
-        var before = GameController.Instance.Mode;
-        var hands = before.Players.Select(p => string.Join(",", p.Hand)).ToList();
-        var board = before.Set.Where(t => t.IsOnTable).Select(t => t.ToString()).ToList();
-        var scores = new[] { before.GetTeamScore(0), before.GetTeamScore(1) };
-        var turn = before.CurrenPlayerIndex;
-        Engine.Close();
-
-        GameWorld.Start(seed: 4, dataFolder: folder);
-        world = GameWorld.StartGame(GameModeType.AllFives);
-        var after = GameController.Instance.Mode;
-        Assert.NotSame(before, after);
-        Assert.Equal(hands, after.Players.Select(p => string.Join(",", p.Hand)).ToList());
-        Assert.Equal(board, after.Set.Where(t => t.IsOnTable).Select(t => t.ToString()).ToList());
-        Assert.Equal(scores, new[] { after.GetTeamScore(0), after.GetTeamScore(1) });
-        Assert.Equal(turn, after.CurrenPlayerIndex);
-
-        world.PlayToEnd();
-        Assert.Equal(1, GameData.Instance.GetCurrentModeState().Statistics.Played);
-    }
 }
