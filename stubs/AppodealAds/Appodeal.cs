@@ -44,7 +44,6 @@ namespace AppodealAds.Unity.Api
         public const int INTERSTITIAL = 1;
         public const int BANNER = 4;
         public const int REWARDED_VIDEO = 128;
-        public const int MREC = 256;
 
         const double LoadedEcpm = 0.5;
 
@@ -55,7 +54,7 @@ namespace AppodealAds.Unity.Api
         static IRewardedVideoAdListener rewardedVideoListener;
         static bool bannerShowPending;
 
-        static readonly int[] Types = { INTERSTITIAL, BANNER, REWARDED_VIDEO, MREC };
+        static readonly int[] Types = { INTERSTITIAL, BANNER, REWARDED_VIDEO };
 
         static string Name(int adTypes)
         {
@@ -63,7 +62,6 @@ namespace AppodealAds.Unity.Api
             if ((adTypes & INTERSTITIAL) != 0) names.Add("interstitial");
             if ((adTypes & BANNER) != 0) names.Add("banner");
             if ((adTypes & REWARDED_VIDEO) != 0) names.Add("rewarded video");
-            if ((adTypes & MREC) != 0) names.Add("mrec");
             return names.Count == 0 ? "none" : string.Join("+", names);
         }
 
@@ -127,7 +125,7 @@ namespace AppodealAds.Unity.Api
         public static double getPredictedEcpm(int adType) { return isLoaded(adType) ? LoadedEcpm : 0; }
 
         /// <summary>
-        /// Shows the first loaded type. A banner or MREC reports shown and stays; an interstitial or
+        /// Shows the first loaded type. A banner reports shown and stays; an interstitial or
         /// rewarded video reports shown, then closed, and is cached again.
         /// </summary>
         public static bool show(int adTypes)
@@ -149,12 +147,12 @@ namespace AppodealAds.Unity.Api
                 return false;
             }
             Debug.Log("[ads] Appodeal show " + Name(type));
-            if (type == BANNER || type == MREC)
+            if (type == BANNER)
             {
                 Later.Run(1, () =>
                 {
                     Debug.Log("[ads] Appodeal " + Name(type) + " shown");
-                    if (type == BANNER) bannerListener?.onBannerShown();
+                    bannerListener?.onBannerShown();
                 });
                 return true;
             }

@@ -76,9 +76,7 @@ public class LTDescr
     {
         switch (ease)
         {
-            case LeanTweenType.easeInQuad: return t * t;
             case LeanTweenType.easeOutQuad: return t * (2f - t);
-            case LeanTweenType.easeInOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
             case LeanTweenType.easeOutBack:
                 float s = 1.70158f * overshoot, u = t - 1f;
                 return u * u * ((s + 1f) * u + s) + 1f;

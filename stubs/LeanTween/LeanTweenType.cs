@@ -1,5 +1,5 @@
 // Stand-in for LeanTween's LeanTweenType: the ease kinds (notUsed, the default, runs linear).
 public enum LeanTweenType
 {
-    notUsed, linear, easeOutQuad, easeInQuad, easeInOutQuad, easeOutBack, easeOutElastic
+    notUsed, linear, easeOutQuad, easeOutBack, easeOutElastic
 }

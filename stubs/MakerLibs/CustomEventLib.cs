@@ -25,8 +25,6 @@ namespace CustomEvents
     {
         public static DefaultFrameworks Instance { get; private set; }
 
-        public bool Initialized { get; private set; }
-
         public static DefaultFrameworks CreateInstance()
         {
             if (Instance == null) Instance = new DefaultFrameworks();
@@ -35,7 +33,6 @@ namespace CustomEvents
 
         public void Initialize()
         {
-            Initialized = true;
             Debug.Log("[events] DefaultFrameworks initialized");
         }
     }
@@ -45,9 +42,6 @@ namespace CustomEvents
         const string KeyPrefix = "custom_event_count_";
 
         readonly Dictionary<CustomEventTrigger, int> counts = new Dictionary<CustomEventTrigger, int>();
-        object remoteConfig;
-        ICustomEventLibDataProvider dataProvider;
-        DefaultFrameworks frameworks;
 
         /// <summary>Null until CreateInstance.</summary>
         public static CustomEventLib Instance { get; private set; }
@@ -61,9 +55,6 @@ namespace CustomEvents
         /// <summary>remoteConfig is the game's remote-config system (its type belongs to the game).</summary>
         public void Initialize(object remoteConfig, ICustomEventLibDataProvider dataProvider, DefaultFrameworks frameworks)
         {
-            this.remoteConfig = remoteConfig;
-            this.dataProvider = dataProvider;
-            this.frameworks = frameworks;
             Debug.Log("[events] CustomEventLib initialized");
         }
 

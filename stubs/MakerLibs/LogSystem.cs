@@ -1,13 +1,10 @@
-// Stand-in for the maker's logging library (LogSystem, LogChannelBase): Initialize records its setting; channels are plain marker classes.
+// Stand-in for the maker's logging library (LogSystem, LogChannelBase): Initialize logs that it ran; channels are plain marker classes.
 using UnityEngine;
 
 public class LogSystem
 {
-    public string Settings { get; private set; }
-
     public void Initialize(string settings)
     {
-        Settings = settings;
         Debug.Log("[log] LogSystem initialized");
     }
 }

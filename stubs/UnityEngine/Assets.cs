@@ -33,17 +33,10 @@ namespace UnityEngine
                 loaded[path] = asset;
                 return asset;
             }
-            var json = JObject.Parse(File.ReadAllText(file));
-            var typeName = (string)json["$type"];
-            if (typeName != null)
-            {
-                type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).FirstOrDefault(t => t != null) ?? type;
-                json.Remove("$type");
-            }
             asset = (Object)Activator.CreateInstance(type, true);
             asset.name = Path.GetFileName(path);
             loaded[path] = asset;
-            JsonConvert.PopulateObject(json.ToString(), asset, JsonUtility.Settings);
+            JsonConvert.PopulateObject(File.ReadAllText(file), asset, JsonUtility.Settings);
             return asset;
         }
 

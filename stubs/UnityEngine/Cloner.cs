@@ -14,13 +14,6 @@ namespace UnityEngine
     {
         internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation, bool worldPositionStays = false)
         {
-            if (original is ScriptableObject so)
-            {
-                var copy = (ScriptableObject)Activator.CreateInstance(so.GetType(), true);
-                CopyFields(so, copy, new Dictionary<object, object>(), typeof(ScriptableObject));
-                copy.name = so.name + "(Clone)";
-                return copy;
-            }
             var sourceGo = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<object, object>();
             var cloneGo = CloneTree(sourceGo, map);

@@ -303,7 +303,7 @@ namespace UnityEngine
             HasQuit = true;
         }
 
-        /// <summary>Destroys every object at once and starts a new world (for the host and tests).</summary>
+        /// <summary>Destroys every object at once and starts a new world (for tests).</summary>
         public static void Reset()
         {
             foreach (var go in gameObjects.Where(g => g && g.transform.parent == null).ToList()) DestroyNow(go);

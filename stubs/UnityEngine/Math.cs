@@ -1,4 +1,4 @@
-// Stand-in for Unity's value types and maths: Vector2, Vector2Int, Vector3, Vector4, Quaternion,
+// Stand-in for Unity's value types and maths: Vector2, Vector2Int, Vector3, Quaternion,
 // Rect, Color, Mathf, written from Unity's documented behaviour.
 using System;
 
@@ -158,7 +158,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
             }
-            set { this = Euler(value); }
         }
 
         static float Wrap(float angle) { angle %= 360f; return angle < 0 ? angle + 360f : angle; }

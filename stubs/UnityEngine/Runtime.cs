@@ -13,17 +13,16 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get { return deltaTime; } }
         public static float time { get; private set; }
-        public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
 
         internal static void Advance(float dt)
         {
-            deltaTime = dt * timeScale;
+            deltaTime = dt;
             time += deltaTime;
             frameCount++;
         }
 
-        internal static void Reset() { deltaTime = 0; time = 0; frameCount = 0; timeScale = 1f; }
+        internal static void Reset() { deltaTime = 0; time = 0; frameCount = 0; }
     }
 
     public static class Random
