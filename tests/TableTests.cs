@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using DominoLogic;
 using UnityEngine;
@@ -15,15 +16,16 @@ public class TableTests
         TablePlaceholders.Instance.MyTileList = hand;
         var me = ActorControllerRegistry.Instance.MyPlayer;
         var board = GameController.Instance.Mode.Board;
+        List<TileConnector> Ends(Tile t) => board.GetTailConnectors().Where(c => t.HasConnectorWithValue(c.Value)).ToList();
         world.RunUntil(() => me.IsMyTurn() && !GameController.Instance.Mode.IsTurnInProgress && board.TilesOnBoard > 0
-            && me.ActiveTilesInHand.Any(t => board.GetTailConnectors().Count(c => t.HasConnectorWithValue(c.Value)) > 1));
-        var tile = me.ActiveTilesInHand.First(t => board.GetTailConnectors().Count(c => t.HasConnectorWithValue(c.Value)) > 1);
-        var ends = board.GetTailConnectors().Where(c => tile.HasConnectorWithValue(c.Value)).ToList();
+            && me.ActiveTilesInHand.Any(t => Ends(t).Count > 1));
+        var tile = me.ActiveTilesInHand.First(t => Ends(t).Count > 1);
+        var ends = Ends(tile);
 
         me.SelectTile(tile);
         Engine.Frame();
         var markers = TablePlaceholders.Instance.Markers.Where(m => m.gameObject.activeSelf).ToList();
-        Assert.Equal(ends.OrderBy(c => c.GetHashCode()), markers.Select(m => m.Tail).OrderBy(c => c.GetHashCode()));
+        Assert.Equal(ends.ToHashSet(), markers.Select(m => m.Tail).ToHashSet());
 
         var end = markers.Last().Tail;
         var tap = Camera.main.WorldToScreenPoint(markers.Last().transform.position);

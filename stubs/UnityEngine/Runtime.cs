@@ -37,7 +37,7 @@ namespace UnityEngine
         public static float value { get { return (float)generator.NextDouble(); } }
     }
 
-    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+    public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
 
     public static class Debug
     {
@@ -60,7 +60,7 @@ namespace UnityEngine
         public static void LogException(Exception exception) { Write(LogType.Exception, exception.ToString()); }
     }
 
-    public enum RuntimePlatform { Android = 11, IPhonePlayer = 8, LinuxPlayer = 13 }
+    public enum RuntimePlatform { Android = 11, IPhonePlayer = 8 }
 
     public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
 
@@ -142,7 +142,7 @@ namespace UnityEngine
         public static float dpi { get { return 320f; } }
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13 }
+    public enum KeyCode { Escape = 27 }
 
     /// <summary>No key is pressed unless the host or a test presses one with PressKey.</summary>
     public static class Input
