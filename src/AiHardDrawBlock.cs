@@ -94,8 +94,12 @@ public class AiHardDrawBlock : AiBase
 
     private void VerifyNextTurnQuantity(TileConnector candidate, TileConnector tail, int nextTurnQuantity, int tileValue)
     {
-        // Ties on follow-up count still go on to the double and value check.
-        if (nextTurnQuantity >= choosedNextTurnQuantity)
+        // More follow-up plays replace the pick; ties go on to the double and value check.
+        if (nextTurnQuantity > choosedNextTurnQuantity)
+        {
+            SetValues(candidate, tail, nextTurnQuantity, tileValue);
+        }
+        else if (nextTurnQuantity == choosedNextTurnQuantity)
         {
             VerifyDoubleTileValue(candidate, tail, nextTurnQuantity, tileValue);
         }

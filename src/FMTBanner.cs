@@ -150,6 +150,7 @@ public class FMTBanner
     {
         if (isAutomaticallyHiddenByGDPR)
         {
+            isAutomaticallyHiddenByGDPR = false;
             SetBannerVisibility(true);
         }
     }

@@ -52,7 +52,7 @@ public class GameEventsDispatcher : SingletonMonoBehaviour<GameEventsDispatcher>
 		List<MonoBehaviour> handlers = null;
 		if (subscribers.TryGetValue(typeof(T), out handlers))
 		{
-			foreach (var handler in handlers)
+			foreach (var handler in handlers.ToArray())
 			{
 				if (handler != null)
 				{

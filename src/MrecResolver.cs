@@ -12,17 +12,15 @@ public static class MrecResolver
 		if (active)
 		{
 			// The previous top is hidden before the new holder is shown.
-			if (holders.Last != null)
+			if (holders.Last != null && holders.Last.Value != holder)
 			{
 				holders.Last.Value.SetMrecVisibility(false);
 			}
 
-			// Re-activating a holder already in the list neither shows it nor moves it to the top.
-			if (!holders.Contains(holder))
-			{
-				holder.SetMrecVisibility(true);
-				holders.AddLast(holder);
-			}
+			// Re-activating a holder already in the list shows it again and moves it to the top.
+			holders.Remove(holder);
+			holder.SetMrecVisibility(true);
+			holders.AddLast(holder);
 		}
 		else
 		{

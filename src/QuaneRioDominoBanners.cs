@@ -121,13 +121,13 @@ public class QuaneRioDominoBanners : SingletonMonoBehaviour<QuaneRioDominoBanner
 				isFullscreenBannerShown = true;
 				SingletonMonoBehaviour<GameEventsDispatcher>.Instance.Emit<IAdsFullsceenBannerShown>((i) => i.OnAdsFullscreenBannerShown());
 			}
-			// Runs whether or not an ad was shown, but is skipped if the ad call throws.
-			if (callback != null) { callback.Invoke(); }
 		}
 		catch (Exception exc)
 		{
 			Debug.LogError("Banners exception: " + exc);
 		}
+		// Runs whether or not an ad was shown, also when the ad call throws.
+		if (callback != null) { callback.Invoke(); }
 
 		return isFullscreenBannerShown;
 	}

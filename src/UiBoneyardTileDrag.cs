@@ -51,7 +51,8 @@ public class UiBoneyardTileDrag : MonoBehaviour,
     void IDragHandler.OnDrag(PointerEventData eventData)
     {
         Vector2 pointerPos;
-        if (RectTransformUtility.ScreenPointToLocalPointInRectangle(
+        // Only a drag that began unlocked has the content on the canvas, where the pointer is.
+        if (isDragging && RectTransformUtility.ScreenPointToLocalPointInRectangle(
             CanvasTransform,
             eventData.position,
             Camera.main,

@@ -35,8 +35,8 @@ public class UiDebugFirebaseToken : UiDebugPanelContent
 
     void GetFirebaseToken()
     {
-        // The continuation may run off the main thread; it writes the field and the input field
-        // directly.
+        // The continuation may run off the main thread, so the token is stored and shown on the
+        // main thread.
         FirebaseInstanceId.DefaultInstance.GetTokenAsync().ContinueWith(task => {
             if (task.IsCanceled)
             {
@@ -52,10 +52,11 @@ public class UiDebugFirebaseToken : UiDebugPanelContent
                 return;
             }
 
-            firebaseToken = task.Result;
-            TokenId.text = firebaseToken;
-            Debug.Log("Firebase Token Id: " + firebaseToken);
-            
+            FMThreadManager.RunOnMainThread(() => {
+                firebaseToken = task.Result;
+                TokenId.text = firebaseToken;
+                Debug.Log("Firebase Token Id: " + firebaseToken);
+            });
         });
     }
 }

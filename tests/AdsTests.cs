@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Reflection;
 using DominoLogic;
 using Firebase.Analytics;
 using RewardedVideo;
@@ -7,6 +9,22 @@ using Xunit;
 
 public class AdsTests
 {
+    /// <summary>An ad network whose every call throws, as a device's may.</summary>
+    public class FailingMediation : DispatchProxy
+    {
+        protected override object Invoke(MethodInfo method, object[] args)
+        {
+            if (method.Name == "mediationName") return "Failing";
+            throw new InvalidOperationException("the ad network failed");
+        }
+    }
+
+    class Holder : IMrecHolder
+    {
+        public bool Visible;
+        public void SetMrecVisibility(bool visible) { Visible = visible; }
+    }
+
     [Fact]
     public void StartOfGameInterstitialFollowsTheProbabilityAndItsCallbackRunsEitherWay()
     {
@@ -35,6 +53,42 @@ public class AdsTests
         Assert.Equal(new[] { "start_game_interstitial}", "menu}" },
             FirebaseAnalytics.Calls.Skip(from).Where(c => c.StartsWith("evt_sent_background")).Select(c => c.Split(' ').Last()));
         Assert.Contains(FirebaseAnalytics.Calls.Skip(from), c => c.StartsWith("fm_ads {type: interstitial, event: show, screen: menu"));
+
+        FMAdsManager.GetInstance().init(DispatchProxy.Create<IFMAdsMediation, FailingMediation>());
+        Assert.False(banners.ShowFullscreenStartGameBanner(() => callbacks++));
+        Assert.Equal(3, callbacks);
+    }
+
+    [Fact]
+    public void ConsentGivenBringsBackOnlyABannerThatRemovingConsentHid()
+    {
+        Sdk.Start(seed: 1);
+        var banner = new FMTBanner(new FMTWaterfallData { fallbackTag = "banner", floorPriceTags = new FMTAdUnitData[0] });
+        banner.SetBannerVisibility(true);
+
+        FMGDPRManager.RemoveConsent();
+        Assert.False(banner.Visible);
+        FMGDPRManager.GiveConsent();
+        Assert.True(banner.Visible);
+        banner.SetBannerVisibility(false);
+        FMGDPRManager.GiveConsent();
+        Assert.False(banner.Visible);
+    }
+
+    [Fact]
+    public void OnlyTheLastActivatedMediumRectangleHolderShowsItsBanner()
+    {
+        var (first, second) = (new Holder(), new Holder());
+        MrecResolver.SetActive(first, true);
+        MrecResolver.SetActive(second, true);
+        MrecResolver.SetActive(second, true);
+        Assert.Equal((false, true), (first.Visible, second.Visible));
+
+        MrecResolver.SetActive(first, true);
+        Assert.Equal((true, false), (first.Visible, second.Visible));
+        MrecResolver.SetActive(first, false);
+        Assert.Equal((false, true), (first.Visible, second.Visible));
+        MrecResolver.SetActive(second, false);
     }
 
     [Fact]
@@ -113,5 +167,10 @@ public class AdsTests
         Assert.Equal(opponentHand.Count, opponent.Hand.Count);
         Assert.Contains(reward, opponentHand);
         Assert.Equal(new[] { reward }, watcher.SwappedOut);
+
+        FMAdsManager.GetInstance().init(DispatchProxy.Create<IFMAdsMediation, FailingMediation>());
+        video.TryToShowRewardedVideo(video.RewardPlayer, () => cancelled = true);
+        Assert.True(cancelled);
+        Assert.True(Sdk.Logged("[alert] Video: No video could be shown."));
     }
 }

@@ -57,6 +57,25 @@ namespace Domino.Tests
             Assert.Equal(5, m.PredictScoreIfPutTileDividedBy5(decision.Tail, decision.Tile));
         }
 
+        /// <summary>
+        /// Board 6-4; 6-5 on the 6 (worth 11) leaves one follow-up play (4-1 on the 4), 4-1 on the
+        /// 4 leaves two (6-5 on the 6, 1-2 on the 1), and more follow-ups beat a higher tile.
+        /// </summary>
+        [Fact]
+        public void HardBlockSolver_PrefersMoreFollowUpPlaysOverAHigherTile()
+        {
+            var m = Start(x => new GameModeBlock(x), 100, 2, seed: 1).Mode;
+            int s = m.CurrenPlayerIndex;
+            m.Give(s, 64, 33);
+            m.Give(1 - s, 65, 41, 12);
+            m.PlayTurn(null, m.T(64));
+
+            var decision = new AiSolver(m, m.GetCurrentPlayer(), AiDifficultyLevel.Hard).Decide();
+
+            Assert.Same(m.T(41), decision.Tile);
+            Assert.Equal(4, decision.Tail.Value);
+        }
+
         [Fact]
         public void AiHelper_TwoWinsRaiseTwoLossesLowerWithinEasyToHard()
         {

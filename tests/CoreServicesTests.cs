@@ -20,6 +20,26 @@ public class CoreServicesTests
         public IEnumerator Wait(float seconds) { yield return GamePause.Wait(seconds); Done = true; }
     }
 
+    class LeavingListener : MonoBehaviour, IMenuLoadRequest
+    {
+        public int Heard;
+        void IMenuLoadRequest.OnMenuLoadRequest() { Heard++; GameEventsDispatcher.Instance.Unsubscribe(this); }
+    }
+
+    [Fact]
+    public void AHandlerThatUnsubscribesWhileHandlingAnEventLetsTheOthersHearIt()
+    {
+        GameWorld.Start(seed: 1);
+        var first = new GameObject("First").AddComponent<LeavingListener>();
+        var second = new GameObject("Second").AddComponent<LeavingListener>();
+        GameEventsDispatcher.Instance.Subscribe(first);
+        GameEventsDispatcher.Instance.Subscribe(second);
+
+        GameEventsDispatcher.Instance.Emit<IMenuLoadRequest>(i => i.OnMenuLoadRequest());
+        GameEventsDispatcher.Instance.Emit<IMenuLoadRequest>(i => i.OnMenuLoadRequest());
+        Assert.Equal((1, 1), (first.Heard, second.Heard));
+    }
+
     [Fact]
     public void SceneLoaderRecordsOnlyFirstLoadedScenesAndThrowsForAnUnknownType()
     {

@@ -87,6 +87,10 @@ public class ScreenTests
 
         Tap(view.SelectButton);
         Assert.True(boneyard.Locked);
+        ((IBeginDragHandler)dragged.Drag).OnBeginDrag(pointer);
+        for (int i = 0; i < 4; i++) ((IDragHandler)dragged.Drag).OnDrag(pointer);
+        Assert.True(dragged.Content.localPosition.magnitude < 0.01f);
+        ((IEndDragHandler)dragged.Drag).OnEndDrag(pointer);
         Assert.Contains(view.Tile, me.PlayerReference.Hand);
         Assert.DoesNotContain(view.Tile, hand.ActualViews.Select(v => v.Tile));
         Assert.True(Engine.RunUntil(() => !boneyard.Locked, 30));

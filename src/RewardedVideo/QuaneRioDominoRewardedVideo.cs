@@ -44,6 +44,11 @@ namespace RewardedVideo
 			catch (Exception e)
 			{
 				Debug.LogError("Rewarded Video QuaneRio Exception: " + e);
+				// A failed request counts as cancelled, so the caller can undo what it locked.
+				if (OnRewardCancel != null)
+				{
+					OnRewardCancel.Invoke();
+				}
 			}
 		}
 
