@@ -119,9 +119,13 @@ public class AiHardAllFives : AiBase
 
     private void VerifyNextTurnQuantity(TileConnector candidate, TileConnector tail, int nextTurnQuantity, int turnScore, int tileValue)
     {
-        // On an equal score, fewer follow-up matches lose outright. Equal or more still have to
-        // pass the double and value check.
-        if (nextTurnQuantity >= chosenNextTurnQuantity)
+        // On an equal score, more follow-up matches win and fewer lose outright. An equal count
+        // still has to pass the double and value check.
+        if (nextTurnQuantity > chosenNextTurnQuantity)
+        {
+            SetValues(candidate, tail, nextTurnQuantity, turnScore, tileValue);
+        }
+        else if (nextTurnQuantity == chosenNextTurnQuantity)
         {
             VerifyDoubleTileValue(candidate, tail, nextTurnQuantity, turnScore, tileValue);
         }

@@ -124,6 +124,7 @@ public class FMTBanner
                 // so a new one can fill the slot.
                 availableAdMobBanner = null;
                 appodealBanner.Hide();
+                StopAppodealForcedRefreshTimer();
                 adMobBannerOnScreen.Show();
                 adMobBannerBidder.LoadNewAd(adMobTargetEcpm, adMobBannerOnScreen);
 

@@ -56,11 +56,15 @@ public class TileViewRegistry : BaseRegistry<TileViewRegistry, Tile, TileView>
     }
 
     /// <summary>
-    /// Live views are hidden and kept for reuse. The pool is cleared first, so earlier pooled views
-    /// are dropped from it.
+    /// Live views are hidden and kept for reuse. Earlier pooled views that were not reused are
+    /// destroyed first.
     /// </summary>
     public override void Clear()
     {
+        foreach (var pooled in tilesPool)
+        {
+            Destroy(pooled.gameObject);
+        }
         tilesPool.Clear();
         tilesPool.AddRange(listCache);
         foreach (var elem in listCache)

@@ -180,6 +180,7 @@ public class UiBoneyard :  MonoBehaviour,
                 var found = tiles[fromPlayerHand];
                 sparing.Add(found.gameObject);
                 tiles[fromPlayerHand] = boneyard;
+                tiles.Remove(fromBoneyard);
             }
         }
         else

@@ -36,14 +36,20 @@ public class UiHud : MonoBehaviour, IEscButtonHandler
         PopupNewGameConfirmation.OnOk.AddListener(OnPopupNewGameYes);
         // The upper button of the quit panel confirms leaving to the menu, the same as the quit
         // popup's OK.
-        QuitMatchPanel.UiMediumRectEvents.OnUpperButtonPressed.AddListener(OnPopupQuitConfirmationYes);
+        if (QuitMatchPanel != null)
+        {
+            QuitMatchPanel.UiMediumRectEvents.OnUpperButtonPressed.AddListener(OnPopupQuitConfirmationYes);
+        }
     }
     
     private void Start()
     {
         SingletonMonoBehaviour<EscButton>.Instance.PushHandler(this);
         // Closing the new-game panel's full banner starts the game directly.
-        NewGamePanel.UiMediumRectEvents.OnFullBannerClose.AddListener(SingletonMonoBehaviour<GameController>.Instance.StartGame);
+        if (NewGamePanel != null)
+        {
+            NewGamePanel.UiMediumRectEvents.OnFullBannerClose.AddListener(SingletonMonoBehaviour<GameController>.Instance.StartGame);
+        }
     }
 
     void Update()

@@ -87,12 +87,15 @@ public class UiHudScores : MonoBehaviour, ITurnScore, IMatchStart, IMatchLoad
 
     private int GetMyTeamScore()
     {
+        // Without a local player there is no team; UpdateUi then leaves the labels unchanged.
+        if (!SingletonMonoBehaviour<ActorControllerRegistry>.Instance.MyPlayer) return 0;
         var myTeam = SingletonMonoBehaviour<ActorControllerRegistry>.Instance.MyPlayer.PlayerReference.Team;
         return SingletonMonoBehaviour<GameController>.Instance.Mode.GetTeamScore(myTeam);
     }
     
     private int GetOppTeamScore()
     {
+        if (!SingletonMonoBehaviour<ActorControllerRegistry>.Instance.MyPlayer) return 0;
         var myTeam = Team.GetOpponent(SingletonMonoBehaviour<ActorControllerRegistry>.Instance.MyPlayer.PlayerReference.Team);
         return SingletonMonoBehaviour<GameController>.Instance.Mode.GetTeamScore(myTeam);
     }

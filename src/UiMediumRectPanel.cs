@@ -66,6 +66,8 @@ public class UiMediumRectPanel : MonoBehaviour, IEscButtonHandler, IMrecHolder
 
     public void Hide()
     {
+        // A fade-in still running is cancelled, so its end does not show the banner.
+        LeanTween.cancel(ContentCanvasGroup.gameObject);
         Panel.anchoredPosition = Vector3.zero;
         LeanTween.move(Panel, new Vector2(0, -Panel.rect.height), AppearTime);
 

@@ -5,8 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// One shared pop-up for both teams; a new score while a routine is still running overwrites the
-/// label and restarts on the same object.
+/// One shared pop-up for both teams; a new score while a routine is still running stops it and
+/// its tweens, then overwrites the label and restarts on the same object.
 /// </summary>
 public class UiTurnScoreAltetia : MonoBehaviour, ITurnScore
 {
@@ -46,6 +46,8 @@ public class UiTurnScoreAltetia : MonoBehaviour, ITurnScore
 
     void ITurnScore.OnTurnScore(int team, IEnumerable<Tile> contributedTiles, int score)
     {
+        StopAllCoroutines();
+        LeanTween.cancel(ScoreParent.gameObject);
         ScoreLabel.text = "+" + score;
         int myTeam = SingletonMonoBehaviour<ActorControllerRegistry>.Instance.MyPlayer.PlayerReference.Team;
 

@@ -20,6 +20,7 @@ namespace UnityEngine
 
         public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(this, routine, null); }
         public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, null, routine); }
+        public void StopAllCoroutines() { Engine.StopCoroutine(this, null, null); }
 
     }
 
