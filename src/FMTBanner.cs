@@ -169,6 +169,7 @@ public class FMTBanner
 
     private void OnAdsRemoved()
     {
+        isAutomaticallyHiddenByGDPR = false;
         SetBannerVisibility(false);
     }
 

@@ -73,6 +73,12 @@ public class AdsTests
         banner.SetBannerVisibility(false);
         FMGDPRManager.GiveConsent();
         Assert.False(banner.Visible);
+
+        banner.SetBannerVisibility(true);
+        FMGDPRManager.RemoveConsent();
+        Engine.Call(QuaneRioEventManager.GetInstance(), "oAR");
+        FMGDPRManager.GiveConsent();
+        Assert.False(banner.Visible);
     }
 
     [Fact]
