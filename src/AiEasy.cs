@@ -12,10 +12,10 @@ public class AiEasy : AiBase
         // Assumes at least one playable tile; with an empty list the index below throws.
         var playableTiles = Mode.GetPlayableTilesForTurn(Player);
         // Find keeps list order, so the first playable double wins over any non-double.
-        var double0 = playableTiles.Find(i => i.IsDouble);
-        if (double0 != null)
+        var firstDouble = playableTiles.Find(i => i.IsDouble);
+        if (firstDouble != null)
         {
-            toPlay = double0;
+            toPlay = firstDouble;
         }
         else
         {

@@ -34,8 +34,8 @@ public class AiHardAllFives : AiBase
         List<Tile> tilesList = Mode.GetPlayableTilesForTurn(Player);
         foreach (Tile tile in tilesList)
         {
-            TileConnector con1 = tile.GetConnector(BoardOrientation.Horizontal);
-            TileConnector con2 = tile.GetConnector(BoardOrientation.Vertical);
+            TileConnector con1 = tile.GetConnector(TileConnectorType.Left);
+            TileConnector con2 = tile.GetConnector(TileConnectorType.Right);
             foreach (TileConnector tail in Mode.Board.GetTailConnectors())
             {
                 if (tail.Value == con1.Value)

@@ -24,8 +24,8 @@ public class AiHardDrawBlock : AiBase
         for (int i = 0; i < playableTiles.Count; i++)
         {
             var tile = playableTiles[i];
-            var connector0 = tile.GetConnector(0);
-            var connector1 = tile.GetConnector(1);
+            var connector0 = tile.GetConnector(TileConnectorType.Left);
+            var connector1 = tile.GetConnector(TileConnectorType.Right);
             var tails = Mode.Board.GetTailConnectors();
 
             foreach (var tail in tails)

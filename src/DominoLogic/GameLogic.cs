@@ -318,17 +318,17 @@ namespace DominoLogic
         /// </summary>
         public int GetTeamHandsValuesDiff()
         {
-            var leftHands = GetTeamHandsValue(team: 0);
-            var rightHands = GetTeamHandsValue(team: 1);
+            var leftHands = GetTeamHandsValue(team: Team.Team0);
+            var rightHands = GetTeamHandsValue(team: Team.Team1);
             return Math.Abs(leftHands - rightHands);
         }
 
         private void CreateDoubleSixSet()
         {
             Set = new List<Tile>();
-            for (int left = 0; left <= 6; ++left)
+            for (int left = Tile.MinDots; left <= Tile.MaxDots; ++left)
             {
-                for (int right = left; right <= 6; ++right)
+                for (int right = left; right <= Tile.MaxDots; ++right)
                 {
                     Set.Add(new Tile(left, right));
                 }
@@ -396,7 +396,7 @@ namespace DominoLogic
         /// </summary>
         private int DeterminePlayerTeam(int playerIndex, int numberOfPlayers)
         {
-            return (playerIndex % 2 == 0) ? 0 : 1;
+            return (playerIndex % 2 == 0) ? Team.Team0 : Team.Team1;
         }
     }
 }

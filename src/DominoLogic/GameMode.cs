@@ -45,8 +45,7 @@ namespace DominoLogic {
         /// <param name="goalScores">Max score goal</param>
         /// <param name="numberOfPlayers">Number of players</param>
         public void StartGameMode(int goalScores, int numberOfPlayers) {
-			int startingTilesOnHand;
-			startingTilesOnHand = GetNumberOfTilePerPlayer(numberOfPlayers);
+			int startingTilesOnHand = GetNumberOfTilePerPlayer(numberOfPlayers);
             CreateGame(goalScores, numberOfPlayers, startingTilesOnHand, IsSpinner);
         }
 
@@ -135,36 +134,36 @@ namespace DominoLogic {
         protected virtual void CalculateScoreOnPlayTurn() { }
 
         protected virtual void CalculateScoreOnMatchFinish() {
-            int team0Score = GetTeamHandsValue(0);
-            int team1Score = GetTeamHandsValue(1);
+            int team0Score = GetTeamHandsValue(Team.Team0);
+            int team1Score = GetTeamHandsValue(Team.Team1);
 
             // The team with the lighter hands scores the difference. For example, team 0 holding 4
             // and team 1 holding 11 gives team 0 7 points; equal hands score nothing.
             int total = team1Score - team0Score;
             if (total > 0) {
-                AddScore(0, total);
+                AddScore(Team.Team0, total);
             } else if (total < 0) {
-                AddScore(1, total * -1);
+                AddScore(Team.Team1, total * -1);
             }
         }
 
         protected void MetMatchWinningCondition() {
             CalculateScoreOnMatchFinish();
 
-            if (CheckGameWinningConditionForTeam(0)) {
-                FinishGame(0, GameFinishedReason.EmptyHand);
-            } else if (CheckGameWinningConditionForTeam(1)) {
-                FinishGame(1, GameFinishedReason.EmptyHand);
+            if (CheckGameWinningConditionForTeam(Team.Team0)) {
+                FinishGame(Team.Team0, GameFinishedReason.EmptyHand);
+            } else if (CheckGameWinningConditionForTeam(Team.Team1)) {
+                FinishGame(Team.Team1, GameFinishedReason.EmptyHand);
             } else {
                 // FinishMatch receives the team with the lighter hands; on a tie, team 0.
-                int team0Score = GetTeamHandsValue(0);
-                int team1Score = GetTeamHandsValue(1);
+                int team0Score = GetTeamHandsValue(Team.Team0);
+                int team1Score = GetTeamHandsValue(Team.Team1);
                 if (team0Score > team1Score) {
-                    FinishMatch(1);
+                    FinishMatch(Team.Team1);
                 } else if (team1Score > team0Score) {
-                    FinishMatch(0);
+                    FinishMatch(Team.Team0);
                 } else {
-                    FinishMatch(0);
+                    FinishMatch(Team.Team0);
                 }
 
             }

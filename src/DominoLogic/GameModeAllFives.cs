@@ -27,8 +27,8 @@ namespace DominoLogic {
             // On an empty board the placed tile's two ends are both tails. A 5-0 scores 5, and a
             // double scores twice its face value through the double rule.
             if (Board.IsBoardEmpty()) {
-                tails.Add(tileToPut.GetConnector(0));
-                tails.Add(tileToPut.GetConnector(1));
+                tails.Add(tileToPut.GetConnector(TileConnectorType.Left));
+                tails.Add(tileToPut.GetConnector(TileConnectorType.Right));
             } else {
                 tails.AddRange(Board.GetTailConnectors());
                 for (var i = 0; i < tails.Count; i++) {
@@ -36,14 +36,12 @@ namespace DominoLogic {
                     // This assumes the tile has a connector matching onTail.Value.
                     if (tails[i] == onTail) {
                         TileConnector connectionTileConnector = tileToPut.GetConnectorWithValue(onTail.Value);
-                        TileConnector oppositeTileConnector = tileToPut.GetOppositeConnector(connectionTileConnector.ConnectorIndex);
-                        tails[i] = oppositeTileConnector;
+                        tails[i] = tileToPut.GetOppositeConnector(connectionTileConnector.ConnectorIndex);
                     }
                 }
             }
             HashSet<Tile> contributedTiles;
-            int score = CalculateScoreForTails(tails, out contributedTiles);
-            return score;
+            return CalculateScoreForTails(tails, out contributedTiles);
         }
 
 
@@ -61,39 +59,36 @@ namespace DominoLogic {
         }
 
         protected override bool MetGameWinningCondition() {
-            bool met0 = CheckGameWinningConditionForTeam(0);
-            bool met1 = CheckGameWinningConditionForTeam(1);
+            bool met0 = CheckGameWinningConditionForTeam(Team.Team0);
+            bool met1 = CheckGameWinningConditionForTeam(Team.Team1);
 
             if (met0) {
-                FinishGame(0, GameFinishedReason.ScoreGoalReached);
+                FinishGame(Team.Team0, GameFinishedReason.ScoreGoalReached);
             } else if (met1) {
-                FinishGame(1, GameFinishedReason.ScoreGoalReached);
+                FinishGame(Team.Team1, GameFinishedReason.ScoreGoalReached);
             }
 
-            bool met = met0 || met1;
-            return met;
+            return met0 || met1;
         }
 
         protected override void CalculateScoreOnMatchFinish() {
-            int team0Score = GetTeamHandsValue(0);
-            int team1Score = GetTeamHandsValue(1);
+            int team0Score = GetTeamHandsValue(Team.Team0);
+            int team1Score = GetTeamHandsValue(Team.Team1);
 
             int total = team1Score - team0Score;
             if (total > 0) {
-                AddScore(0, total);
+                AddScore(Team.Team0, total);
             } else if (total < 0) {
-                AddScore(1, total * -1);
+                AddScore(Team.Team1, total * -1);
             }
         }
 
         public override int GetTeamHandsValue(int team) {
-            int value = base.GetTeamHandsValue(team);
-            return RoundTo5(value);
+            return RoundTo5(base.GetTeamHandsValue(team));
         }
 
         public override int GetTeamScore(int team) {
-            int score = base.GetTeamScore(team);
-            return RoundTo5(score);
+            return RoundTo5(base.GetTeamScore(team));
         }
 
         /// <summary>
@@ -112,7 +107,7 @@ namespace DominoLogic {
                 // Only the spinner's two original ends count, doubled and at most once. Its side
                 // connectors 2 and 3 never add to the score.
                 if (tileContainingTail.IsSpinner) {
-                    if (tail.ConnectorIndex < 2 && !contributedTiles.Contains(tileContainingTail)) {
+                    if (tail.ConnectorIndex < TileConnectorType.Top && !contributedTiles.Contains(tileContainingTail)) {
                         score += tail.Value * 2;
                         contributedTiles.Add(tileContainingTail);
                     }

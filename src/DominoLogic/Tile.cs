@@ -25,8 +25,8 @@ namespace DominoLogic {
             // FullValue is the sum of both faces: a 6-4 is worth 10, and the double 6 is worth 12.
             FullValue = faceValue1 + faceValue2;
             Connectors = new TileConnector[] {
-                new TileConnector(this, 0, faceValue1),
-                new TileConnector(this, 1, faceValue2)
+                new TileConnector(this, TileConnectorType.Left, faceValue1),
+                new TileConnector(this, TileConnectorType.Right, faceValue2)
             };
         }
 
@@ -41,8 +41,8 @@ namespace DominoLogic {
             Connectors = new TileConnector[] {
                 Connectors[0],
                 Connectors[1],
-                new TileConnector(this, 2, Connectors[0].Value),
-                new TileConnector(this, 3, Connectors[0].Value)
+                new TileConnector(this, TileConnectorType.Top, Connectors[0].Value),
+                new TileConnector(this, TileConnectorType.Bottom, Connectors[0].Value)
             };
         }
 
@@ -55,40 +55,36 @@ namespace DominoLogic {
         }
 
         public TileConnector GetOppositeConnector(int connectorIndex) {
-            int oppositConnectorIndex = GetOppositeConnectorIndex(connectorIndex);
-            TileConnector oppositeConnector = GetConnector(oppositConnectorIndex);
-            return oppositeConnector;
+            return GetConnector(GetOppositeConnectorIndex(connectorIndex));
         }
 
         public TileConnector GetConnectorWithValue(int value) {
             // On a double both ends match, so the lower-index connector is returned; returns null
             // when no end matches.
-            TileConnector connector = Connectors.FirstOrDefault(i => i.Value == value);
-            return connector;
+            return Connectors.FirstOrDefault(i => i.Value == value);
         }
 
         public bool HasConnectorWithValue(int value) {
-            bool result = Connectors.Any(i => i.Value == value);
-            return result;
+            return Connectors.Any(i => i.Value == value);
         }
 
         private int GetOppositeConnectorIndex(int connectorIndex) {
             switch (connectorIndex) {
-                case 0:
-                    return 1;
-                case 1:
-                    return 0;
-                case 2:
-                    return 3;
-                case 3:
-                    return 2;
+                case TileConnectorType.Left:
+                    return TileConnectorType.Right;
+                case TileConnectorType.Right:
+                    return TileConnectorType.Left;
+                case TileConnectorType.Top:
+                    return TileConnectorType.Bottom;
+                case TileConnectorType.Bottom:
+                    return TileConnectorType.Top;
                 // Indexes 2 and 3 exist only after MakeSpinner has run.
                 default: throw new ArgumentException("Invalid connector index " + connectorIndex);
             }
         }
 
         public override string ToString() {
-            return string.Format("Tile [{0}, {1}]", GetConnector(0).Value, GetConnector(1).Value);
+            return string.Format("Tile [{0}, {1}]", GetConnector(TileConnectorType.Left).Value, GetConnector(TileConnectorType.Right).Value);
         }
     }
 }

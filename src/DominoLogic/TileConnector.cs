@@ -21,8 +21,7 @@ namespace DominoLogic {
         /// The opposite end is the one left open when this end is joined to another tile.
         /// </summary>
         public TileConnector GetOppositeConnector() {
-            TileConnector oppositeConnector = Parent.GetOppositeConnector(ConnectorIndex);
-            return oppositeConnector;
+            return Parent.GetOppositeConnector(ConnectorIndex);
         }
 
         /// <summary>
