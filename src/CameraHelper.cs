@@ -43,13 +43,12 @@ public static class CameraHelper
         // offset of 4.
         Vector2 viewPortOffset = new Vector2((viewportRect.center.x - 0.5f) * viewSizeInUnits.x, (viewportRect.center.y - 0.5f) * viewSizeInUnits.y);
 
-        Vector3 targetPos = new Vector3(viewRect.center.x - viewPortOffset.x, viewRect.center.y - viewPortOffset.y, 0);
-        return targetPos;
+        return new Vector3(viewRect.center.x - viewPortOffset.x, viewRect.center.y - viewPortOffset.y, 0);
     }
 
     public static float CalcOrthographicSize(Rect viewRect, Rect viewportRect)
     {
-        Vector2 screenSize = new Vector2(viewportRect.width * (float)Screen.width, viewportRect.height * (float)Screen.height);
+        Vector2 screenSize = new Vector2(viewportRect.width * Screen.width, viewportRect.height * Screen.height);
         // Compares the content's aspect with the sub-viewport's aspect in pixels. Wider content is
         // fitted by width, otherwise by height.
         if (viewRect.width / viewRect.height > screenSize.x / screenSize.y)

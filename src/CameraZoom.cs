@@ -60,13 +60,12 @@ public class CameraZoom : MonoBehaviour {
         LeanTween.move(cam.gameObject, position, MoveTime).setEaseOutBack();
     }
 
-    void OnUpdateOrthographicSize(float val) {
-        cam.orthographicSize = val;
+    void OnUpdateOrthographicSize(float size) {
+        cam.orthographicSize = size;
     }
 
     Vector2 ConvertToWorldPosition(Rect newViewArea, Rect viewportRect) {
-        Vector2 center = newViewArea.center;
-        return new Vector3(center.x, newViewArea.center.y, cam.transform.position.z);
+        return new Vector3(newViewArea.center.x, newViewArea.center.y, cam.transform.position.z);
     }
 
     float ConvertToOrthographicSize(Rect newViewArea, Rect viewportRect) {
@@ -75,12 +74,10 @@ public class CameraZoom : MonoBehaviour {
         // stays visible.
         if ((newViewArea.width / newViewArea.height) > (viewportResolution.x / viewportResolution.y)) {
             float scale = newViewArea.width / viewportRect.width;
-            float ortho = ((float)Screen.height / Screen.width) * scale / 2;
-            return ortho;
+            return ((float)Screen.height / Screen.width) * scale / 2;
         } else {
             float scale = newViewArea.height / viewportRect.height;
-            float ortho = scale / 2;
-            return ortho;
+            return scale / 2;
         }
     }
 }

@@ -16,12 +16,12 @@ public class ShiftOffsetLoop : MonoBehaviour
     {
         if (Shifting)
         {
-            Vector2 val = MyMaterial.mainTextureOffset;
-            val.x -= Time.deltaTime * Speed;
+            Vector2 offset = MyMaterial.mainTextureOffset;
+            offset.x -= Time.deltaTime * Speed;
             // Wraps to Max once below Min; the overshoot is dropped, not carried over.
-            if (val.x < Min)
-                val.x = Max;
-            MyMaterial.mainTextureOffset = val;
+            if (offset.x < Min)
+                offset.x = Max;
+            MyMaterial.mainTextureOffset = offset;
         }
     }
 
@@ -35,7 +35,7 @@ public class ShiftOffsetLoop : MonoBehaviour
         if (MyMaterial != null)
         {
             // Resets the shared material so the offset does not persist after this object is gone.
-            MyMaterial.mainTextureOffset = Vector2Int.zero;
+            MyMaterial.mainTextureOffset = Vector2.zero;
         }
     }
 }

@@ -66,7 +66,6 @@ public class TableCleaning : MonoBehaviour, IMatchFinished, IGameFinished, IMatc
         // The target lies OffsetFromScreenRightSide world units past the right edge of the screen,
         // keeping each tile's y and z.
         float cameraRightSideEdge = Camera.main.ScreenToWorldPoint(Vector3.right * Screen.width).x + OffsetFromScreenRightSide;
-        Vector3 result = new Vector3(cameraRightSideEdge, tilePositionOnBoard.y, tilePositionOnBoard.z);
-        return result;
+        return new Vector3(cameraRightSideEdge, tilePositionOnBoard.y, tilePositionOnBoard.z);
     }
 }

@@ -40,12 +40,12 @@ public class TableLayout : MonoBehaviour
     /// <summary>
     /// Вспомогательная переменная, используется для хранения результатов ластроения.
     /// </summary>
-    private Rect drawRect1;
+    private Rect placeholdersDrawRect;
 
     /// <summary>
     /// Вспомогательная переменная, используется для хранения результатов ластроения.
     /// </summary>
-    private Rect drawRect2;
+    private Rect tilesDrawRect;
 
     /// <summary>
     /// Minimal size of the table view area
@@ -78,16 +78,16 @@ public class TableLayout : MonoBehaviour
             {
                 // Each playable tile gets its own layout pass so the view area covers every
                 // placeholder the player could see, not only those of the current selection.
-                var res = BuildTable(tile, true, null);
-                allTilesRect = allTilesRect.Expand(res.TilesRect);
-                allPlaceholdersRect = allPlaceholdersRect.Expand(res.PlaceholdersRect);
+                var tileResult = BuildTable(tile, true, null);
+                allTilesRect = allTilesRect.Expand(tileResult.TilesRect);
+                allPlaceholdersRect = allPlaceholdersRect.Expand(tileResult.PlaceholdersRect);
             }
             
             // A pass with no selected tile measures the board as it stands, so the view still
             // covers it when no tile is playable.
-            var res2 = BuildTable(null, true, null);
-            allTilesRect = allTilesRect.Expand(res2.TilesRect);
-            allPlaceholdersRect = allPlaceholdersRect.Expand(res2.PlaceholdersRect);
+            var boardResult = BuildTable(null, true, null);
+            allTilesRect = allTilesRect.Expand(boardResult.TilesRect);
+            allPlaceholdersRect = allPlaceholdersRect.Expand(boardResult.PlaceholdersRect);
 
             Rect viewArea = allTilesRect.Expand(allPlaceholdersRect);
             viewArea = LimitViewAreaToMinSize(viewArea);
@@ -97,8 +97,8 @@ public class TableLayout : MonoBehaviour
             BuildTable(selectedTile, true, null);
             
             ViewArea = viewArea;
-            drawRect1 = allPlaceholdersRect;
-            drawRect2 = allTilesRect;
+            placeholdersDrawRect = allPlaceholdersRect;
+            tilesDrawRect = allTilesRect;
         }
         else
         {
@@ -107,8 +107,8 @@ public class TableLayout : MonoBehaviour
             BuildTableResult result = BuildTable(selectedTile, true, null);
             Rect res = result.TilesRect.Expand(result.PlaceholdersRect);
             ViewArea = res;
-            drawRect1 = res;
-            drawRect2 = res;
+            placeholdersDrawRect = res;
+            tilesDrawRect = res;
         }
     }
 
@@ -120,8 +120,8 @@ public class TableLayout : MonoBehaviour
         BuildTableResult result = BuildTable(null, false, null);
         Rect res = result.TilesRect.Expand(result.PlaceholdersRect);
         ViewArea = res;
-        drawRect1 = res;
-        drawRect2 = res;
+        placeholdersDrawRect = res;
+        tilesDrawRect = res;
     }
 
     /// <summary>
@@ -253,8 +253,8 @@ public class TableLayout : MonoBehaviour
                 {
                     // Пытаемся при рисовании костяшки из стартового направления (левое/правое от центра) рисовать не в следующем тайле, а в том же, но
                     //      в сторону перпендикулярную основному пути цепочки
-                    TileViewLinker nextLinker = prevView.GetLinkerForDirection(prevConnector.ConnectorIndex, Vector3Helper.GetRight(direction));
-                    SingletonMonoBehaviour<TablePlaceholders>.Instance.ShowPlaceholder(nextTile, prevConnector, nextLinker);
+                    TileViewLinker sideLinker = prevView.GetLinkerForDirection(prevConnector.ConnectorIndex, Vector3Helper.GetRight(direction));
+                    SingletonMonoBehaviour<TablePlaceholders>.Instance.ShowPlaceholder(nextTile, prevConnector, sideLinker);
 
                     // This rect is taken from the original linker, not the side one, so the
                     // reported placeholder rect stays at the straight position.
@@ -465,13 +465,13 @@ public class TableLayout : MonoBehaviour
         // tile must not have more than four connectors.
         switch (startConnector.ConnectorIndex)
         {
-            case 0:
+            case TileConnectorType.Left:
                 return Vector3.left;
-            case 1:
+            case TileConnectorType.Right:
                 return Vector3.right;
-            case 2:
+            case TileConnectorType.Top:
                 return Vector3.up;
-            case 3:
+            case TileConnectorType.Bottom:
                 return Vector3.down;
             default:
                 throw new ArgumentException($"Wrong connector index: {startConnector.ConnectorIndex}");

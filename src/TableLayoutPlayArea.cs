@@ -30,12 +30,12 @@ public class TableLayoutPlayArea : MonoBehaviour
         var canvasRect = (canvas.transform as RectTransform).rect;
         Vector2 canvasSize = canvasRect.size;
 
-        Rect rectTransform = (transform as RectTransform).rect; 
+        Rect rect = (transform as RectTransform).rect; 
         Vector2 posScreen = RectTransformUtility.WorldToScreenPoint(cam, transform.position);
   
         return new Rect
         {
-            size = new Vector2(rectTransform.width / canvasSize.x , rectTransform.height / canvasSize.y ),
+            size = new Vector2(rect.width / canvasSize.x , rect.height / canvasSize.y ),
             center = new Vector2(posScreen.x / Screen.width, posScreen.y / Screen.height)
         };
     }
@@ -45,13 +45,13 @@ public class TableLayoutPlayArea : MonoBehaviour
         var canvasRect = (canvas.transform as RectTransform).rect;
         Vector2 canvasSize = canvasRect.size;
 
-        Rect rectTransform = (transform as RectTransform).rect;
+        Rect rect = (transform as RectTransform).rect;
         Vector2 posScreen = RectTransformUtility.WorldToScreenPoint(cam, transform.position);
 
         // The same area in screen pixels, with the centre at the screen point of the transform.
         return new Rect
         {
-            size = new Vector2(rectTransform.width / canvasSize.x * Screen.width, rectTransform.height / canvasSize.y * Screen.height),
+            size = new Vector2(rect.width / canvasSize.x * Screen.width, rect.height / canvasSize.y * Screen.height),
             center = new Vector2(posScreen.x, posScreen.y)
         };
     }

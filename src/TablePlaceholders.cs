@@ -127,14 +127,13 @@ public class TablePlaceholders : SingletonMonoBehaviour<TablePlaceholders>
         // turned to face up.
         Vector3 right = Vector3.Cross(up, Vector3.forward);
 
-        Vector2 markerSize = MarkerSize / 2;
+        Vector2 halfMarkerSize = MarkerSize / 2;
 
-        Rect plac = new Rect(pos.x, pos.y, 0, 0)
-            .Expand(pos + up * markerSize.y)
-            .Expand(pos - up * markerSize.y)
-            .Expand(pos + right * markerSize.x)
-            .Expand(pos - right * markerSize.x);
-        return plac;
+        return new Rect(pos.x, pos.y, 0, 0)
+            .Expand(pos + up * halfMarkerSize.y)
+            .Expand(pos - up * halfMarkerSize.y)
+            .Expand(pos + right * halfMarkerSize.x)
+            .Expand(pos - right * halfMarkerSize.x);
     }
 
     public void ShowPlaceholder(Tile tile, TileConnector tail, TileViewLinker tailLinker)

@@ -9,10 +9,10 @@ public static class Team {
     /// Any value other than 0 is treated as team 1 and maps to 0.
     /// </summary>
     public static int GetOpponent(int team){
-        if (team == 0){
-            return 1;
+        if (team == Team0){
+            return Team1;
         } else {
-            return 0;
+            return Team0;
         }
     }
 }

@@ -81,7 +81,7 @@ public class TileView : MonoBehaviour
         TileReference = tile;
         // Face 0 and face 1 take the values of connectors 0 and 1, so the view's face order
         // follows the tile's connector order.
-        SetValues(tile.GetConnector(0).Value, tile.GetConnector(1).Value);
+        SetValues(tile.GetConnector(TileConnectorType.Left).Value, tile.GetConnector(TileConnectorType.Right).Value);
         Highlighting.SetTile(tile);
     }
 
@@ -132,10 +132,10 @@ public class TileView : MonoBehaviour
         {
             switch (connectorIndex)
             {
-                case 0: return LinkerMiddleLeft;
-                case 1: return LinkerMiddleRight;
-                case 2: return LinkerFace0Top;
-                case 3: return LinkerFace1Top;
+                case TileConnectorType.Left: return LinkerMiddleLeft;
+                case TileConnectorType.Right: return LinkerMiddleRight;
+                case TileConnectorType.Top: return LinkerFace0Top;
+                case TileConnectorType.Bottom: return LinkerFace1Top;
                 default: return LinkerMiddleLeft;
             }
         }
@@ -143,8 +143,8 @@ public class TileView : MonoBehaviour
         {
             switch (connectorIndex)
             {
-                case 0: return LinkerFace0Top;
-                case 1: return LinkerFace1Top;
+                case TileConnectorType.Left: return LinkerFace0Top;
+                case TileConnectorType.Right: return LinkerFace1Top;
                 default: return LinkerFace0Top;
             }
         }
@@ -317,8 +317,8 @@ public class TileView : MonoBehaviour
 
     private void UpdateGameObjectName()
     {
-        var conn0 = TileReference.GetConnector(0).Value;
-        var conn1 = TileReference.GetConnector(1).Value;
+        var conn0 = TileReference.GetConnector(TileConnectorType.Left).Value;
+        var conn1 = TileReference.GetConnector(TileConnectorType.Right).Value;
 
         gameObject.name = $"Tile [{conn0}-{conn1}]";
     }

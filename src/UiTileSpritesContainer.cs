@@ -18,17 +18,17 @@ public class UiTileSpritesContainer : SingletonMonoBehaviour<UiTileSpritesContai
 		{
 			try
 			{
-				string[] array = tile.name.Split('_');
-				int num = int.Parse(array[0]);
-				int num2 = int.Parse(array[1]);
+				string[] parts = tile.name.Split('_');
+				int value1 = int.Parse(parts[0]);
+				int value2 = int.Parse(parts[1]);
 				// A name that fails to parse, or a duplicate key, is logged and skipped, and the
 				// other sprites still load.
-				tilesCache.Add(MakeIndex(num, num2), tile);
-				if (num != num2)
+				tilesCache.Add(MakeIndex(value1, value2), tile);
+				if (value1 != value2)
 				{
 					// Both orders are stored, so 2 and 5 and 5 and 2 find one sprite; a double is
 					// stored only once.
-					tilesCache.Add(MakeIndex(num2, num), tile);
+					tilesCache.Add(MakeIndex(value2, value1), tile);
 				}
 			}
 			catch (Exception ex)
@@ -46,9 +46,7 @@ public class UiTileSpritesContainer : SingletonMonoBehaviour<UiTileSpritesContai
 
 	public Sprite Get(Tile tile)
 	{
-		int value = tile.GetConnector(0).Value;
-		int value2 = tile.GetConnector(1).Value;
-		return Get(value, value2);
+		return Get(tile.GetConnector(TileConnectorType.Left).Value, tile.GetConnector(TileConnectorType.Right).Value);
 	}
 
 	private int MakeIndex(int value1, int value2)
