@@ -151,10 +151,10 @@ public class UiBoneyard :  MonoBehaviour,
         {
             // A rewarded tile uses the normal take animation, then switches the mover to reward
             // timing.
-            var boneyard = DoTakeTileFromBoneyardAnimation(actor, reward as Tile);
-            if (boneyard != null)
+            var boneyardTile = DoTakeTileFromBoneyardAnimation(actor, reward as Tile);
+            if (boneyardTile != null)
             {
-                boneyard.Mover.SetToRewardTime();
+                boneyardTile.Mover.SetToRewardTime();
             }
         }
     }
@@ -168,18 +168,18 @@ public class UiBoneyard :  MonoBehaviour,
         // The view is re-keyed from the boneyard tile to the tile coming from the hand.
         if (tiles.ContainsKey(fromBoneyard))
         {
-            var boneyard = tiles[fromBoneyard];
-            boneyard.SetTile(fromPlayerHand);
+            var boneyardTile = tiles[fromBoneyard];
+            boneyardTile.SetTile(fromPlayerHand);
             if (!tiles.ContainsKey(fromPlayerHand))
             {
-                tiles.Add(fromPlayerHand, boneyard);
+                tiles.Add(fromPlayerHand, boneyardTile);
                 tiles.Remove(fromBoneyard);
             }
             else
             {
                 var found = tiles[fromPlayerHand];
                 sparing.Add(found.gameObject);
-                tiles[fromPlayerHand] = boneyard;
+                tiles[fromPlayerHand] = boneyardTile;
                 tiles.Remove(fromBoneyard);
             }
         }
@@ -193,8 +193,8 @@ public class UiBoneyard :  MonoBehaviour,
 
     private UiBoneyardTile DoTakeTileFromBoneyardAnimation(ActorController actor, Tile tile)
     {
-        UiBoneyardTile boneyard;
-        if (!tiles.TryGetValue(tile, out boneyard))
+        UiBoneyardTile boneyardTile;
+        if (!tiles.TryGetValue(tile, out boneyardTile))
         {
             Debug.LogError("UiBoneyardTile isn't presented in UiBoneyard " + tile);
             return null;
@@ -204,16 +204,16 @@ public class UiBoneyard :  MonoBehaviour,
         // their seat.
         if (actor == ActorControllerRegistry.Instance.MyPlayer)
         {
-            boneyard.MoveToPlayerHand(PlayerHand);
+            boneyardTile.MoveToPlayerHand(PlayerHand);
         }
         else
         {
             // With no proxy hand for this seat, null is passed to the mover.
             var proxyHand = ProxiHands.FirstOrDefault(i => i.SeatType == actor.SeatType);
-            boneyard.MoveToProxyHand(proxyHand);
+            boneyardTile.MoveToProxyHand(proxyHand);
         }
 
-        return boneyard;
+        return boneyardTile;
     }
 
     private void OnSlideOutFinish()

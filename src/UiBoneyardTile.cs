@@ -85,10 +85,10 @@ public class UiBoneyardTile : MonoBehaviour
         ParentBoneyard.OnDropTile(Tile);
     }
 
-    private void SetInteractable(bool val)
+    private void SetInteractable(bool interactable)
     {
         // Both drag and click are toggled together, so neither path stays open alone.
-        Drag.enabled = val;
-        SelectButton.interactable = val;
+        Drag.enabled = interactable;
+        SelectButton.interactable = interactable;
     }
 }

@@ -161,9 +161,9 @@ public class UiGameModeSetup : MonoBehaviour, IEscButtonHandler
     /// </summary>
     private void UpdateData()
     {
-        GameStateMode config = SingletonMonoBehaviour<GameData>.Instance.GetCurrentModeState();
-        int scoreToWin = config.GoalScore;
-        int numberOfPlayers = config.NumberOfPlayers;
+        GameStateMode modeState = SingletonMonoBehaviour<GameData>.Instance.GetCurrentModeState();
+        int scoreToWin = modeState.GoalScore;
+        int numberOfPlayers = modeState.NumberOfPlayers;
 
         GameModeConfig modeConfig = SingletonMonoBehaviour<GameData>.Instance.GetCurrentModeConfig();
         PlayGameModeText.text = modeConfig.LocalizedName;

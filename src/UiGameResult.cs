@@ -106,9 +106,9 @@ public class UiGameResult : MonoBehaviour, IGameFinished, IMatchStart, IMatchLoa
 
     private IEnumerator DelayedAppearanceRoutine()
     {
-        // The default reason waits the full DelayBeforeAppear (8 s by default). Any other reason
-        // waits half that, 4 s.
-        if (finishReason == default(GameFinishedReason))
+        // EmptyHand waits the full DelayBeforeAppear (8 s by default). Any other reason waits
+        // half that, 4 s.
+        if (finishReason == GameFinishedReason.EmptyHand)
         {
             yield return GamePause.Wait(DelayBeforeAppear);
         }

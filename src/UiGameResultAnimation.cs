@@ -146,7 +146,7 @@ public class UiGameResultAnimationEllavio : UiGameResultAnimation
         var g = t.GetComponent<UnityEngine.UI.Graphic>();
         if (g)
         {
-            g.color = ColorHelper.SetAlpha(g.color, 0f);
+            g.color = ColorHelper.SetAlpha(g.color, alpha);
         }
     }
 }

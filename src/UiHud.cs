@@ -69,9 +69,9 @@ public class UiHud : MonoBehaviour, IEscButtonHandler
             BoardCountParent.SetActive(modeConfig.IsBoardCounterVisible);
             if (BoardCountParent.activeSelf)
             {
-                if (SingletonMonoBehaviour<GameController>.Instance.Mode is DominoLogic.GameModeAllFives mpAllFives)
+                if (SingletonMonoBehaviour<GameController>.Instance.Mode is DominoLogic.GameModeAllFives allFivesMode)
                 {
-                    BoardCount.text = mpAllFives.LastScoreOnBoard.ToString();
+                    BoardCount.text = allFivesMode.LastScoreOnBoard.ToString();
                 }
                 else
                 {

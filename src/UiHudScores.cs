@@ -66,11 +66,9 @@ public class UiHudScores : MonoBehaviour, ITurnScore, IMatchStart, IMatchLoad
         {
             var mode = SingletonMonoBehaviour<GameController>.Instance.Mode;
             // Debug shortcut on testing devices: puts both teams five points short of the goal.
-            mode.TeamScore[0] = mode.GoalScores - 5;
-            mode.TeamScore[1] = mode.GoalScores - 5;
-            var myTeamScore = GetMyTeamScore();
-            var oppTeamScore = GetOppTeamScore();
-            UpdateUi(myTeamScore, oppTeamScore);    
+            mode.TeamScore[Team.Team0] = mode.GoalScores - 5;
+            mode.TeamScore[Team.Team1] = mode.GoalScores - 5;
+            UpdateUi(GetMyTeamScore(), GetOppTeamScore());    
         }
     }
     
@@ -96,7 +94,7 @@ public class UiHudScores : MonoBehaviour, ITurnScore, IMatchStart, IMatchLoad
     private int GetOppTeamScore()
     {
         if (!SingletonMonoBehaviour<ActorControllerRegistry>.Instance.MyPlayer) return 0;
-        var myTeam = Team.GetOpponent(SingletonMonoBehaviour<ActorControllerRegistry>.Instance.MyPlayer.PlayerReference.Team);
-        return SingletonMonoBehaviour<GameController>.Instance.Mode.GetTeamScore(myTeam);
+        var oppTeam = Team.GetOpponent(SingletonMonoBehaviour<ActorControllerRegistry>.Instance.MyPlayer.PlayerReference.Team);
+        return SingletonMonoBehaviour<GameController>.Instance.Mode.GetTeamScore(oppTeam);
     }
 }

@@ -97,7 +97,7 @@ public class UiMatchFinish : MonoBehaviour, IMatchStart, IMatchLoad, IMatchFinis
 
         if (TextFinalScore != null)
         {
-            TextFinalScore.text = (string)FinalScore + ": " + finalScore;
+            TextFinalScore.text = FinalScore + ": " + finalScore;
         }
     }
 
@@ -158,37 +158,36 @@ public class UiMatchFinish : MonoBehaviour, IMatchStart, IMatchLoad, IMatchFinis
             // Create all tiles from my hand
             foreach (UiMyHandTile h in MyHand.ActualViews)
             {
-                UiMatchFinishTileIcon n = CreateTileIcon(h.transform, h.Tile, MyTeamAnchor, myTeamIndex++);
-                tileIconsInsts.Add(n);
+                tileIconsInsts.Add(CreateTileIcon(h.transform, h.Tile, MyTeamAnchor, myTeamIndex++));
             }
 
             // Opponents hands
             {
                 int myTeam = SingletonMonoBehaviour<ActorControllerRegistry>.Instance.MyPlayer.PlayerReference.Team;
 
-                foreach (UiProxyHandTileList list in OtherHands)
+                foreach (UiProxyHandTileList proxyHand in OtherHands)
                 {
                     // Seats without a controller are skipped.
-                    ActorController playerController = SingletonMonoBehaviour<ActorControllerRegistry>.Instance.GetBySeatType(list.SeatType);
+                    ActorController playerController = SingletonMonoBehaviour<ActorControllerRegistry>.Instance.GetBySeatType(proxyHand.SeatType);
 
                     if (playerController != null)
                     {
                         int team = playerController.PlayerReference.Team;
 
                         // Create all tiles from real domino hand
-                        foreach (var h in list.ActualViews)
+                        foreach (var h in proxyHand.ActualViews)
                         {
-                            UiMatchFinishTileIcon n;
+                            UiMatchFinishTileIcon tileIcon;
                             if (team == myTeam)
                             {
-                                n = CreateTileIcon(h.transform, h.Tile, MyTeamAnchor, myTeamIndex++);
+                                tileIcon = CreateTileIcon(h.transform, h.Tile, MyTeamAnchor, myTeamIndex++);
                             }
                             else
                             {
-                                n = CreateTileIcon(h.transform, h.Tile, OppTeamAnchor, oppTeamIndex++);
+                                tileIcon = CreateTileIcon(h.transform, h.Tile, OppTeamAnchor, oppTeamIndex++);
                             }
 
-                            tileIconsInsts.Add(n);
+                            tileIconsInsts.Add(tileIcon);
                         }
                     }
                 }
@@ -203,16 +202,16 @@ public class UiMatchFinish : MonoBehaviour, IMatchStart, IMatchLoad, IMatchFinis
         GameObject go = Instantiate(Template.gameObject, baseTransform.position, Quaternion.identity, anchor);
         go.SetActive(true);
 
-        UiMatchFinishTileIcon comp = go.GetComponent<UiMatchFinishTileIcon>();
-        comp.SetTileIcon(baseTile);
+        UiMatchFinishTileIcon tileIcon = go.GetComponent<UiMatchFinishTileIcon>();
+        tileIcon.SetTileIcon(baseTile);
 
         // Index 7 with 5 per row gives row 1, column 2. A NumberOfTilesInRow of 0 would throw on
         // the division.
         int yIndex = indexInRow / NumberOfTilesInRow;
         int xIndex = indexInRow % NumberOfTilesInRow;
 
-        comp.MoveTo(xIndex, yIndex);
+        tileIcon.MoveTo(xIndex, yIndex);
 
-        return comp;
+        return tileIcon;
     }
 }

@@ -84,7 +84,7 @@ public class UiMatchFinishScoreEllavio : MonoBehaviour, IMatchStart, IMatchLoad,
     {
         // The text is set before the wait, so it shows the value from the moment the event
         // arrived.
-        ContentText.text = (string)TextPrefix + GetFinalScore().ToString();
+        ContentText.text = TextPrefix + GetFinalScore().ToString();
 
         yield return GamePause.Wait(DelayAfterMatchFinishEvent);
 

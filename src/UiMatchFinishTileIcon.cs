@@ -26,8 +26,7 @@ public class UiMatchFinishTileIcon : MonoBehaviour
     /// </summary>
     public void MoveTo(int xIndex, int yIndex)
     {
-        float posX;
-        posX = rectTransform.rect.width * xIndex;
+        float posX = rectTransform.rect.width * xIndex;
 
         float posY = -rectTransform.rect.height * yIndex;
         destAnchoredPosition = new Vector2(posX, posY);

@@ -98,7 +98,7 @@ public class UiMatchResult : MonoBehaviour, IMatchStart, IMatchLoad, IMatchFinis
 
     IEnumerator DelayedAppearanceRoutine()
     {
-        // Waits through GamePause, which presumably does not count paused time.
+        // Waits through GamePause, which does not count paused time.
         yield return GamePause.Wait(AppearanceDelay);
 
         SingletonMonoBehaviour<AudioManager>.Instance.Play(AudioManager.SoundType.EndMatch);

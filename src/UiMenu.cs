@@ -30,9 +30,9 @@ public class UiMenu : MonoBehaviour, IEscButtonHandler
 		for (int i = 0; i < menuButtonsOrder.Count; i++)
 		{
 			GameModeType gameMode = menuButtonsOrder[i];
-			GameModeConfig gameMode2 = SingletonMonoBehaviour<GameData>.Instance.Config.GetGameMode(gameMode);
+			GameModeConfig gameModeConfig = SingletonMonoBehaviour<GameData>.Instance.Config.GetGameMode(gameMode);
 			// A copy of gameMode is captured in each pass, so every button starts its own mode.
-			Buttons[i].Init(gameMode2.LocalizedName, delegate
+			Buttons[i].Init(gameModeConfig.LocalizedName, delegate
 			{
 				OnButtonStartGame(gameMode);
 			});
@@ -79,13 +79,13 @@ public class UiMenu : MonoBehaviour, IEscButtonHandler
 
 	private void SetupMRectPopups()
 	{
-		if ((bool)MRectPopupContinue)
+		if (MRectPopupContinue)
 		{
 			MRectPopupContinue.UiMediumRectEvents.OnUpperButtonPressed.AddListener(ProceedToLoadGameScene);
 			MRectPopupContinue.UiMediumRectEvents.OnBottomButtonPressed.AddListener(OnPopupStartNewGame);
             MRectPopupContinue.UiMediumRectEvents.OnEscapePressed.AddListener(OnGameModeSetupClose);
         }
-		if ((bool)MRectPopupQuitGame)
+		if (MRectPopupQuitGame)
 		{
 			MRectPopupQuitGame.UiMediumRectEvents.OnUpperButtonPressed.AddListener(OnPopupQuitGame);
             MRectPopupQuitGame.UiMediumRectEvents.OnEscapePressed.AddListener(OnGameModeSetupClose);
@@ -99,10 +99,9 @@ public class UiMenu : MonoBehaviour, IEscButtonHandler
 
 	private void OnButtonStartGame(GameModeType modeType)
 	{
-		UiMenuButton[] buttons = Buttons;
 		// All mode buttons are disabled to block double starts; the setup close and MRect escape
 		// paths turn them back on.
-		foreach (UiMenuButton uiMenuButton in buttons)
+		foreach (UiMenuButton uiMenuButton in Buttons)
 		{
 			uiMenuButton.Disable();
 		}
@@ -171,8 +170,7 @@ public class UiMenu : MonoBehaviour, IEscButtonHandler
 
 	private void OnGameModeSetupClose()
 	{
-		UiMenuButton[] buttons = Buttons;
-		foreach (UiMenuButton uiMenuButton in buttons)
+		foreach (UiMenuButton uiMenuButton in Buttons)
 		{
 			uiMenuButton.Activate();
 		}

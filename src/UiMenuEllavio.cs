@@ -14,8 +14,7 @@ public class UiMenuEllavio : MonoBehaviour
 	{
 		// Captures each button's label before it is cleared, so the animation can type it back in.
 		buttonTexts = Array.ConvertAll(Buttons, (UiMenuButton i) => i.Name.text);
-		UiMenuButton[] buttons = Buttons;
-		foreach (UiMenuButton uiMenuButton in buttons)
+		foreach (UiMenuButton uiMenuButton in Buttons)
 		{
 			uiMenuButton.Name.text = string.Empty;
 		}
@@ -42,8 +41,7 @@ public class UiMenuEllavio : MonoBehaviour
 	/// </summary>
 	private IEnumerator AnimateTextRoutine(Text textField, string text)
 	{
-		string str = text;
-		foreach (char i in str)
+		foreach (char i in text)
 		{
 			textField.text += i;
 			yield return new WaitForSeconds(TimeBetweenLetters);

@@ -56,7 +56,6 @@ public class UiProxyHandCentralizer : MonoBehaviour, IMatchStart, IMatchLoad
 
 	private Vector2 GetTargetAnchoredPosition()
 	{
-		float width = rectTransform.rect.width;
-		return Vector2.down * width / 2f;
+		return Vector2.down * rectTransform.rect.width / 2f;
 	}
 }

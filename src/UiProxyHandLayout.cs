@@ -17,41 +17,40 @@ public class UiProxyHandLayout : LayoutGroup
 	public override void CalculateLayoutInputHorizontal()
 	{
 		base.CalculateLayoutInputHorizontal();
-		float num = 0f;
+		float preferredWidth = 0f;
 		// The preferred width is the wider of the two rows, each being n tiles plus n minus 1
 		// gaps.
 		if (base.rectChildren.Count > TilesCountInRow)
 		{
-			float num2 = (float)TilesCountInRow * (FirstRowSize.x + Spacing) - Spacing;
+			float firstRowWidth = TilesCountInRow * (FirstRowSize.x + Spacing) - Spacing;
 			// With 4 extra tiles of width 20, spacing 2 and offset 10, the second row is 10 + 4 *
 			// 22 - 2 = 96.
-			float num3 = SecondRowOffset.x + (float)(base.rectChildren.Count - TilesCountInRow) * (SecondRowSize.x + Spacing) - Spacing;
-			num = Mathf.Max(num2, num3);
+			float secondRowWidth = SecondRowOffset.x + (base.rectChildren.Count - TilesCountInRow) * (SecondRowSize.x + Spacing) - Spacing;
+			preferredWidth = Mathf.Max(firstRowWidth, secondRowWidth);
 		}
 		else
 		{
 			// With no children this gives minus Spacing, a negative width.
-			num = (float)base.rectChildren.Count * (FirstRowSize.x + Spacing) - Spacing;
+			preferredWidth = base.rectChildren.Count * (FirstRowSize.x + Spacing) - Spacing;
 		}
-		SetLayoutInputForAxis(num, num, -1f, 0);
+		SetLayoutInputForAxis(preferredWidth, preferredWidth, -1f, 0);
 	}
 
 	public override void CalculateLayoutInputVertical()
 	{
-		float num = 0f;
+		float preferredHeight = 0f;
 		// The height only grows for a second row when there are more children than fit in the
 		// first row.
 		if (base.rectChildren.Count > TilesCountInRow)
 		{
-			float y = FirstRowSize.y;
-			float num2 = SecondRowOffset.y + SecondRowSize.y;
-			num = Mathf.Max(y, num2);
+			float secondRowHeight = SecondRowOffset.y + SecondRowSize.y;
+			preferredHeight = Mathf.Max(FirstRowSize.y, secondRowHeight);
 		}
 		else
 		{
-			num = FirstRowSize.y;
+			preferredHeight = FirstRowSize.y;
 		}
-		SetLayoutInputForAxis(num, num, -1f, 1);
+		SetLayoutInputForAxis(preferredHeight, preferredHeight, -1f, 1);
 	}
 
 	public override void SetLayoutHorizontal()
@@ -77,7 +76,7 @@ public class UiProxyHandLayout : LayoutGroup
 			rectTransform.anchorMax = Vector2.up;
 			if (i < TilesCountInRow)
 			{
-				SetChildAlongAxis(rectTransform, 0, (float)i * (FirstRowSize.x + Spacing), FirstRowSize.x);
+				SetChildAlongAxis(rectTransform, 0, i * (FirstRowSize.x + Spacing), FirstRowSize.x);
 				SetChildAlongAxis(rectTransform, 1, 0f, FirstRowSize.y);
 				// The alpha is set in one axis pass only, so each child's color is written once
 				// per layout.
@@ -88,7 +87,7 @@ public class UiProxyHandLayout : LayoutGroup
 			}
 			else
 			{
-				SetChildAlongAxis(rectTransform, 0, SecondRowOffset.x + (float)(i - TilesCountInRow) * (SecondRowSize.x + Spacing), SecondRowSize.x);
+				SetChildAlongAxis(rectTransform, 0, SecondRowOffset.x + (i - TilesCountInRow) * (SecondRowSize.x + Spacing), SecondRowSize.x);
 				SetChildAlongAxis(rectTransform, 1, SecondRowOffset.y, SecondRowSize.y);
 				if (axis == 1)
 				{
@@ -100,10 +99,10 @@ public class UiProxyHandLayout : LayoutGroup
 
 	private void TryToSetAlpha(RectTransform rect, float alpha)
 	{
-		Image component = rect.GetComponent<Image>();
-		if ((bool)component)
+		Image image = rect.GetComponent<Image>();
+		if (image)
 		{
-			component.color = new Color(component.color.r, component.color.g, component.color.b, alpha);
+			image.color = new Color(image.color.r, image.color.g, image.color.b, alpha);
 		}
 	}
 }

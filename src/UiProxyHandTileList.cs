@@ -39,7 +39,7 @@ public class UiProxyHandTileList : UiViewList<UiProxyHandTile, Tile>, IActorDoes
 		{
 			OnUpdate(new List<Tile>(), null);
 		}
-		if ((bool)Centralizer)
+		if (Centralizer)
 		{
 			Centralizer.OnDataUpdate();
 		}

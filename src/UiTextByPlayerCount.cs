@@ -40,10 +40,10 @@ public class UiTextByPlayerCount : MonoBehaviour, IMatchStart, IMatchLoad
 	private void UpdateUi()
 	{
 		// Without a game controller or mode, the text is left as it was.
-		if ((bool)SingletonMonoBehaviour<GameController>.Instance && SingletonMonoBehaviour<GameController>.Instance.Mode != null)
+		if (SingletonMonoBehaviour<GameController>.Instance && SingletonMonoBehaviour<GameController>.Instance.Mode != null)
 		{
 			string text = ((SingletonMonoBehaviour<GameController>.Instance.Mode.Players.Count != 2) ? More2Player : For2Players);
-			Txt.text = (IsCapitalized ? ((string)text).ToUpper() : ((string)text));
+			Txt.text = (IsCapitalized ? text.ToUpper() : text);
 		}
 	}
 }

@@ -28,7 +28,7 @@ public abstract class UiUtilityPanel : MonoBehaviour, IEscButtonHandler
 			});
 			// Pause is optional because the panel can also appear where GamePause is absent, as in
 			// the menu.
-			if ((bool)SingletonMonoBehaviour<GamePause>.Instance)
+			if (SingletonMonoBehaviour<GamePause>.Instance)
 			{
 				SingletonMonoBehaviour<GamePause>.Instance.Pause();
 			}
@@ -41,7 +41,7 @@ public abstract class UiUtilityPanel : MonoBehaviour, IEscButtonHandler
 		if (IsVisible)
 		{
 			IsVisible = false;
-			if ((bool)SingletonMonoBehaviour<GamePause>.Instance)
+			if (SingletonMonoBehaviour<GamePause>.Instance)
 			{
 				SingletonMonoBehaviour<GamePause>.Instance.Resume();
 			}

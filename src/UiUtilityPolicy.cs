@@ -33,9 +33,9 @@ public class UiUtilityPolicy : UiUtilityPanel
 		UserAgreementButton.onClick.AddListener(OnUserAgreement);
 		WithdrawConsentButton.onClick.AddListener(OnWithdrawConsent);
 		PopupConfirmWithdraw.OnOk.AddListener(OnPopupConfirmWithdrawYes);
-		bool flag = FMGDPRManager.IsEuropeanUser();
-		WithdrawConsentButton.gameObject.SetActive(flag);
-		TextConsentDesc.gameObject.SetActive(flag);
+		bool isEuropeanUser = FMGDPRManager.IsEuropeanUser();
+		WithdrawConsentButton.gameObject.SetActive(isEuropeanUser);
+		TextConsentDesc.gameObject.SetActive(isEuropeanUser);
 		TextPrivacyAndPolicy.text = PrivacyAndPolicy;
 		TextUserAgreement.text = UserAgreement;
 		TextWithdrawConsent.text = WithdrawConsent;

@@ -78,12 +78,12 @@ public class UiUtilityScores : UiUtilityPanel
 	private string MakeScoreText(string prefix, int score, string suffix)
 	{
 		// With prefix "Won", colon, bold and suffix on, the text is "Won: <b>7</b> games".
-		string text = (AddColumnAfterPrefix ? (prefix + ":") : prefix);
-		string text2 = (ScoreInBold ? $"<b>{score}</b>" : score.ToString());
+		string prefixText = (AddColumnAfterPrefix ? (prefix + ":") : prefix);
+		string scoreText = (ScoreInBold ? $"<b>{score}</b>" : score.ToString());
 		if (ShowSuffix)
 		{
-			return $"{text} {text2} {suffix}";
+			return $"{prefixText} {scoreText} {suffix}";
 		}
-		return $"{text} {text2}";
+		return $"{prefixText} {scoreText}";
 	}
 }

@@ -62,7 +62,7 @@ public class UiUtilitySettings : UiUtilityPanel
         PolicyButton.onClick.AddListener(OnPolicy);
         VersionButton.onClick.AddListener(OnVersion);
         
-        VersionName.text = (string)VersionPrefix + " " + Application.version;
+        VersionName.text = VersionPrefix + " " + Application.version;
         
         // The restart hooks exist only when a game mode setup panel is assigned, so the restart
         // popup is only used in that case.
