@@ -367,9 +367,7 @@ public class FMAdsManager
     public bool isAdAllowed()
     {
         // Always true; nothing in this class reads it.
-        bool isAllowed = true;
-        isAllowed = true;
-        return isAllowed;
+        return true;
     }
     #endregion
 

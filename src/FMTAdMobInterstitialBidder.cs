@@ -239,7 +239,7 @@ public class FMTAdMobInterstitialBidder
 
         foreach (FMTAdUnitData adUnitData in waterfallData.floorPriceTags)
         {
-            var adMobAd = new FMTAdMobInterstitial((double)adUnitData.floorPrice, adUnitData.tag, OnReceiveAd, OnFailToReceiveAd, onAdPresented, onAdDismissed, onAdClicked)
+            var adMobAd = new FMTAdMobInterstitial(adUnitData.floorPrice, adUnitData.tag, OnReceiveAd, OnFailToReceiveAd, onAdPresented, onAdDismissed, onAdClicked)
             {
                 Fixed = adUnitData.isFixed
             };

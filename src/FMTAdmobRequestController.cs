@@ -66,8 +66,7 @@ public class FMTAdmobRequestController {
 		this.CheckTimeoutExpiration(adType);
 
 		// Remaining allowance; e.g. two grants within 10 s leave 3 - 2 = 1.
-		int result = this.MaxRequestsUntilTimeout - currentNumRequestsByAdType[adType];
-		return result;
+		return this.MaxRequestsUntilTimeout - currentNumRequestsByAdType[adType];
 	}
 
 	public void RegisterImpression(FMAdType adType) {

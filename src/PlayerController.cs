@@ -79,7 +79,7 @@ public class PlayerController : ActorController
 		}
 		else if (SingletonMonoBehaviour<GameController>.Instance.Mode.Boneyard.Count == 0)
 		{
-			StartCoroutine(DelayedCloseBoneyardAndRoutine());
+			StartCoroutine(DelayedCloseBoneyardAndPassTurnRoutine());
 		}
 	}
 
@@ -144,7 +144,7 @@ public class PlayerController : ActorController
 		});
 	}
 
-	private IEnumerator DelayedCloseBoneyardAndRoutine()
+	private IEnumerator DelayedCloseBoneyardAndPassTurnRoutine()
 	{
 		yield return GamePause.Wait(GetConfig().PlayerDelayToCloseBoneyard);
 

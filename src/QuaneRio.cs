@@ -21,7 +21,7 @@ public class QuaneRio {
 
 		PersistentSingletonMonoBehaviour<FMThreadManager>.Create();
 
-		QuaneRioEventManager _ = QuaneRioEventManager.GetInstance();
+		QuaneRioEventManager.GetInstance();
 		QuaneRioEventManager.onRemoteConfigurationReady += onRemoteConfigurationReady;
 
 		IFMAdsMediation adsManager = null;

@@ -86,9 +86,9 @@ public class QuaneRioDominoTesting : MonoBehaviour
 		AddLog("OnRemoveAdsFailTest");
 	}
 
-	private void AddLog(string l)
+	private void AddLog(string message)
 	{
 		// The log only grows and is never trimmed.
-		log += l + '\n';
+		log += message + '\n';
 	}
 }

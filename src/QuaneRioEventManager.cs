@@ -15,7 +15,7 @@ public class QuaneRioEventManager : MonoBehaviour
         {
             // If a scene already holds one, that copy is kept and no second one is built; its own
             // Awake then sets the instance.
-            if (FindObjectOfType(type) as MonoBehaviour != null)
+            if (FindObjectOfType(type) != null)
             {
                 return;
             }

@@ -29,8 +29,7 @@ namespace RewardedVideo {
             bool isVideoAvailable = SingletonMonoBehaviour<QuaneRioDominoRewardedVideo>.Instance.IsVideoAvailable();
             // A reward is offered only when a playable tile exists somewhere, the mode is not
             // Block, and a video can be shown.
-            bool result = (isBoneyardMatch || isOpponentsMatch) && !isBlockMode && isVideoAvailable;
-            return result;
+            return (isBoneyardMatch || isOpponentsMatch) && !isBlockMode && isVideoAvailable;
         }
 
         public Tile GiveMatchTileToUser() {
@@ -62,8 +61,7 @@ namespace RewardedVideo {
             if (gameMode.Board.IsBoardEmpty()) {
                 return null;
             }
-            Tile boneyardMatch = GetMatchInSet(gameMode.Boneyard);
-            return boneyardMatch;
+            return GetMatchInSet(gameMode.Boneyard);
         }
 
         /// <summary>
@@ -103,15 +101,13 @@ namespace RewardedVideo {
             // Without a boneyard tile there is nothing to swap back, so opponents' tiles are not
             // considered.
             if (gameMode.Boneyard.Count > 0) {
-                List<int> tailValues = gameMode.Board.GetTailConnectorValues();
                 List<Tile> opponentsHand = new List<Tile>();
                 foreach (var player in gameMode.Players) {
                     if (player != gameMode.GetCurrentPlayer()) {
                         opponentsHand.AddRange(player.Hand);
                     }
                 }
-                Tile match = opponentsHand.Count > 0 ? GetMatchInSet(opponentsHand) : null;
-                return match;
+                return opponentsHand.Count > 0 ? GetMatchInSet(opponentsHand) : null;
             }
             return null;
         }
@@ -142,8 +138,7 @@ namespace RewardedVideo {
             if (matches.Count == 0) {
                 return null;
             }
-            Tile tileMatch = GetScoreableMatchInSet(matches);
-            return tileMatch;
+            return GetScoreableMatchInSet(matches);
         }
 
         /// <summary>
@@ -190,8 +185,7 @@ namespace RewardedVideo {
             int maxScore = hypotheticalScoresForEachMatch.Max(score => score.Value);
             // On ties the first tile reaching the maximum wins, following dictionary enumeration
             // order.
-            Tile bestMatch = hypotheticalScoresForEachMatch.First(match => match.Value == maxScore).Key;
-            return bestMatch;
+            return hypotheticalScoresForEachMatch.First(match => match.Value == maxScore).Key;
         }
 
         private GameMode GetGameMode() {

@@ -67,11 +67,11 @@ namespace TalriLia.Analytics
 		{
 			if (pause)
 			{
-				manager.SendEvent("auto_tracker", eventAppMinimize);
+				manager.SendEvent(PlaytimeTracker.GroupAutoTracker, eventAppMinimize);
 			}
 			else
 			{
-				manager.SendEvent("auto_tracker", eventAppResume);
+				manager.SendEvent(PlaytimeTracker.GroupAutoTracker, eventAppResume);
 			}
 
 			if (pause)
@@ -88,20 +88,20 @@ namespace TalriLia.Analytics
 			{
 				if (gameEvent == GameEvent.Finish)
 				{
-					manager.SendEvent("auto_tracker", eventPause,
+					manager.SendEvent(PlaytimeTracker.GroupAutoTracker, eventPause,
 						new Parameter(paramPauseScreen, valueEndGameInterstitial)
 					);
 				}
 				else
 				{
-					manager.SendEvent("auto_tracker", eventPause,
+					manager.SendEvent(PlaytimeTracker.GroupAutoTracker, eventPause,
 						new Parameter(paramPauseScreen, valueStartGameInterstitial)
 					);
 				}
 			}
 			else
 			{
-				manager.SendEvent("auto_tracker", eventPause,
+				manager.SendEvent(PlaytimeTracker.GroupAutoTracker, eventPause,
 					new Parameter(paramPauseScreen, screen.GetAnalyticsName())
 				);
 			}

@@ -11,9 +11,6 @@ namespace TalriLia.Analytics
         /// </summary>
         public static bool SendDuplicatedSingleEvents = true;
         
-        /// <summary>
-        /// Neither duration is read by the code shown here.
-        /// </summary>
         public static readonly TimeSpan MinimumSessionDuration = new TimeSpan(0, 0, 10);
         public static readonly TimeSpan SessionTimeoutDuration = new TimeSpan(0, 30, 0);
         

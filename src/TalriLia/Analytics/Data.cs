@@ -56,7 +56,7 @@ namespace TalriLia.Analytics
 				}
 				else
 				{
-					data = DataCache.LoadData<Data>("analytics_data");
+					data = DataCache.LoadData<Data>(Config.DataPrefsName);
 				}
 			}
 			catch(Exception e)
@@ -74,7 +74,7 @@ namespace TalriLia.Analytics
 		{
 			try
 			{
-				DataCache.SaveData("analytics_data", instance, true);
+				DataCache.SaveData(Config.DataPrefsName, instance, true);
 			}
 			catch(Exception e)
 			{
