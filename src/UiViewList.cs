@@ -41,7 +41,7 @@ public abstract class UiViewList<TView, TData> : MonoBehaviour where TView : Mon
             {
                 view.gameObject.SetActive(true);
             }
-            ((ISetData<TData>)view).SetData(data[i]);
+            view.SetData(data[i]);
             if (onBind != null)
             {
                 onBind(view, data[i]);
@@ -53,7 +53,7 @@ public abstract class UiViewList<TView, TData> : MonoBehaviour where TView : Mon
         {
             if (views[i].gameObject.activeSelf)
             {
-                ((ISetData<TData>)views[i]).SetData(default(TData));
+                views[i].SetData(default(TData));
                 views[i].gameObject.SetActive(false);
             }
         }

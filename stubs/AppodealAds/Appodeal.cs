@@ -96,19 +96,18 @@ namespace AppodealAds.Unity.Api
             foreach (int type in Types)
             {
                 if ((adTypes & type) == 0) continue;
-                int t = type;
                 Later.Run(1, () =>
                 {
-                    lock (gate) loaded.Add(t);
-                    Debug.Log("[ads] Appodeal " + Name(t) + " loaded");
-                    if (t == BANNER) bannerListener?.onBannerLoaded(false);
-                    if (t == BANNER && bannerShowPending)
+                    lock (gate) loaded.Add(type);
+                    Debug.Log("[ads] Appodeal " + Name(type) + " loaded");
+                    if (type == BANNER) bannerListener?.onBannerLoaded(false);
+                    if (type == BANNER && bannerShowPending)
                     {
                         bannerShowPending = false;
                         show(BANNER);
                     }
-                    else if (t == INTERSTITIAL) interstitialListener?.onInterstitialLoaded(false);
-                    else if (t == REWARDED_VIDEO) rewardedVideoListener?.onRewardedVideoLoaded(false);
+                    else if (type == INTERSTITIAL) interstitialListener?.onInterstitialLoaded(false);
+                    else if (type == REWARDED_VIDEO) rewardedVideoListener?.onRewardedVideoLoaded(false);
                 });
             }
         }

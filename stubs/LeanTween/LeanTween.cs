@@ -26,7 +26,7 @@ public static class LeanTween
         return Add(new LTDescr { owner = owner, target = target, hasTarget = true, time = time, get = get, set = set, to = to });
     }
 
-    static LTDescr Alpha(Object owner, GameObject target, float to, float time, Func<float> get, Action<float> set)
+    static LTDescr TweenFloat(Object owner, GameObject target, float to, float time, Func<float> get, Action<float> set)
     {
         return Tween(owner, target, time, () => new Vector3(get(), 0, 0), v => set(v.x), new Vector3(to, 0, 0));
     }
@@ -46,7 +46,7 @@ public static class LeanTween
     /// <summary>Moves a UI element's anchoredPosition along y only.</summary>
     public static LTDescr moveY(RectTransform rectTrans, float to, float time)
     {
-        return Alpha(rectTrans, rectTrans.gameObject, to, time, () => rectTrans.anchoredPosition.y,
+        return TweenFloat(rectTrans, rectTrans.gameObject, to, time, () => rectTrans.anchoredPosition.y,
             y => rectTrans.anchoredPosition = new Vector2(rectTrans.anchoredPosition.x, y));
     }
 
@@ -78,7 +78,7 @@ public static class LeanTween
 
     public static LTDescr alphaCanvas(CanvasGroup canvasGroup, float to, float time)
     {
-        return Alpha(canvasGroup, canvasGroup.gameObject, to, time, () => canvasGroup.alpha, a => canvasGroup.alpha = a);
+        return TweenFloat(canvasGroup, canvasGroup.gameObject, to, time, () => canvasGroup.alpha, a => canvasGroup.alpha = a);
     }
 
     /// <summary>Fades the alpha of the UI graphic (Image, Text...) on the object.</summary>
@@ -97,7 +97,7 @@ public static class LeanTween
 
     static LTDescr GraphicAlpha(RectTransform rectTrans, UnityEngine.UI.Graphic graphic, float to, float time)
     {
-        return Alpha(rectTrans, rectTrans.gameObject, to, time, () => graphic ? graphic.color.a : 0f, a =>
+        return TweenFloat(rectTrans, rectTrans.gameObject, to, time, () => graphic ? graphic.color.a : 0f, a =>
         {
             if (!graphic) return;
             var c = graphic.color;
@@ -108,7 +108,7 @@ public static class LeanTween
     /// <summary>Tweens a float from one value to another, passing each step to callOnUpdate.</summary>
     public static LTDescr value(GameObject gameObject, Action<float> callOnUpdate, float from, float to, float time)
     {
-        return Alpha(gameObject, gameObject, to, time, () => from, callOnUpdate);
+        return TweenFloat(gameObject, gameObject, to, time, () => from, callOnUpdate);
     }
 
     /// <summary>Calls the action once the delay has passed.</summary>

@@ -38,7 +38,7 @@ namespace UnityEngine
                 t.rotation = rotation.Value;
             }
             Engine.CloneAdded(cloneGo);
-            return original is GameObject ? (Object)cloneGo : (Object)map[original];
+            return original is GameObject ? cloneGo : (Object)map[original];
         }
 
         static GameObject CloneTree(GameObject source, Dictionary<object, object> map)

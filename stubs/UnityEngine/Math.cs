@@ -1,4 +1,4 @@
-// Stand-in for Unity's value types and maths: Vector2, Vector2Int, Vector3, Quaternion,
+// Stand-in for Unity's value types and maths: Vector2, Vector3, Quaternion,
 // Rect, Color, Mathf, written from Unity's documented behaviour.
 using System;
 
@@ -27,16 +27,6 @@ namespace UnityEngine
         public override bool Equals(object o) { return o is Vector2 v && x == v.x && y == v.y; }
         public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
         public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
-    }
-
-    [Serializable]
-    public struct Vector2Int
-    {
-        public int x, y;
-        public Vector2Int(int x, int y) { this.x = x; this.y = y; }
-        public static Vector2Int zero { get { return new Vector2Int(0, 0); } }
-        public static implicit operator Vector2(Vector2Int v) { return new Vector2(v.x, v.y); }
-        public override string ToString() { return string.Format("({0}, {1})", x, y); }
     }
 
     [Serializable]
