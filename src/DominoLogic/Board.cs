@@ -106,9 +106,9 @@ namespace DominoLogic
             // if spinner exists we have to create top and buttom branches
             if (Spinner != null && FindBranch(BranchType.Top) == null)
             {
-                bool hasTopTile = (Spinner.GetConnector(TileConnectorType.Left).Connected != null);
-                bool hasButtomTile = (Spinner.GetConnector(TileConnectorType.Right).Connected != null);
-                if (hasTopTile && hasButtomTile)
+                bool hasLeftTile = (Spinner.GetConnector(TileConnectorType.Left).Connected != null);
+                bool hasRightTile = (Spinner.GetConnector(TileConnectorType.Right).Connected != null);
+                if (hasLeftTile && hasRightTile)
                 {
                     CreateNewBranch(BranchType.Top, Spinner.GetConnector(TileConnectorType.Top));
                     CreateNewBranch(BranchType.Bottom, Spinner.GetConnector(TileConnectorType.Bottom));

@@ -318,9 +318,9 @@ namespace DominoLogic
         /// </summary>
         public int GetTeamHandsValuesDiff()
         {
-            var leftHands = GetTeamHandsValue(team: Team.Team0);
-            var rightHands = GetTeamHandsValue(team: Team.Team1);
-            return Math.Abs(leftHands - rightHands);
+            var team0Hands = GetTeamHandsValue(team: Team.Team0);
+            var team1Hands = GetTeamHandsValue(team: Team.Team1);
+            return Math.Abs(team0Hands - team1Hands);
         }
 
         private void CreateDoubleSixSet()
